@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using ZedGraph;
 using System.Threading;
 using Timer = System.Windows.Forms.Timer;
+using Label = System.Windows.Forms.Label;
 
 using System.Data.OleDb; //BaseDatos
 

@@ -15,7 +15,7 @@ namespace BRADERIA
             // Must be called before any window is created. True makes controls default to GDI+
             // text rendering.
             Application.SetCompatibleTextRenderingDefault(true);
-            Application.Run(new mainFrm());
+            Application.Run(new MainContainer());
         }
     }
 }

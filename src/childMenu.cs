@@ -15,10 +15,10 @@ namespace BRADERIA
         manualFrm manual;
         Ajustes ajustes;
         linFrm calibra;
-        dataFrm data;
-        temperatureFrm temperature;
+        childDatos data;
+        PadreFrm temperature;
         Presion presion;
-        calForm cal;
+        dPfrm cal;
         public childMenu(MainContainer m)
         {
             InitializeComponent();
@@ -69,8 +69,8 @@ namespace BRADERIA
 
         private void btnDatos_Click(object sender, EventArgs e)
         {
-            if (dataFrm.cerrada)
-                data = new dataFrm();
+            if (childDatos.cerrada)
+                data = new childDatos();
             data.Show();
             data.BringToFront();
         }
@@ -92,8 +92,8 @@ namespace BRADERIA
 
         private void btnCal_Click(object sender, EventArgs e)
         {
-            if (calForm.cerrada)
-                cal = new calForm();
+            if (dPfrm.cerrada)
+                cal = new dPfrm();
             cal.Show();
         }
 
@@ -123,8 +123,8 @@ namespace BRADERIA
 
         private void btnTemp_Click(object sender, EventArgs e)
         {
-            if (temperatureFrm.cerrada)
-                temperature = new temperatureFrm();
+            if (PadreFrm.cerrada)
+                temperature = new PadreFrm();
             temperature.Show();
             temperature.BringToFront();
         }

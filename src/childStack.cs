@@ -66,13 +66,15 @@ namespace BRADERIA
 
         /// <summary>
         /// Renumbers column 0 as 1..n after any change, so numbers stay in sequence after edits.
+        /// Each set raises this event again, so only numbers that differ are set, and the new row,
+        /// whose cells keep no value, is passed over.
         /// </summary>
         private void dGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             int RowsCount = dGrid.Rows.Count;
 
             for (int i = 0; i < RowsCount; i++)
-                dGrid.Rows[i].Cells[0].Value = i + 1;
+                if (!dGrid.Rows[i].IsNewRow && !Equals(dGrid.Rows[i].Cells[0].Value, i + 1)) dGrid.Rows[i].Cells[0].Value = i + 1;
         }
 
         private void dGrid_UserDeletedRow(object sender, DataGridViewRowEventArgs e)

@@ -107,6 +107,15 @@ namespace BRADERIA
             public static double H2O_2 = 60.0;
         }
         
+        /// <summary>
+        /// The corrected pressures of one analysis, one per sample, and how many were taken.
+        /// </summary>
+        public struct DataPoints
+        {
+            public double[] Presiones;
+            public int muestreos;
+        }
+
         public struct Analisis
         {
             public static string[] MuestraId;
@@ -495,9 +504,9 @@ namespace BRADERIA
 
             for (int i = 0; i < apps; i++)
             {
-                // The name is the text after the last backslash and before the first dot. A file
-                // name without a dot makes IndexOf return -1, and Substring throws.
-                n1 = dirs[i].LastIndexOf("\\");
+                // The name is the text after the last backslash (or slash) and before the first
+                // dot. A file name without a dot makes IndexOf return -1, and Substring throws.
+                n1 = dirs[i].LastIndexOfAny(new char[] { '\\', '/' });
                 Aplicaciones.nombres[i] = dirs[i].Substring(n1 + 1);
                 n2 = Aplicaciones.nombres[i].IndexOf(".");
                 Aplicaciones.nombres[i] = Aplicaciones.nombres[i].Substring(0, n2);

@@ -175,6 +175,7 @@ namespace BRADERIA
             this.Text = "dPfrm";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Load += new System.EventHandler(this.dPfrm_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.dPfrm_FormClosed);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.ResumeLayout(false);

@@ -47,6 +47,10 @@ namespace BRADERIA
         const short P_3 = 1300;
         bool subir;
         byte Crisol;
+        /// <summary>
+        /// Static, so it is shared by all instances: false from Load until FormClosed.
+        /// </summary>
+        public static bool cerrada = true;
 
         public dPfrm()
         {
@@ -65,6 +69,7 @@ namespace BRADERIA
 
         private void dPfrm_Load(object sender, EventArgs e)
         {
+            cerrada = false;
 
             // 15 * 60 * 1000 = 900000 ms, which replaces the designer's 100000 ms. Each stage
             // timer is disabled in its own Tick handler, so it fires once per stage.
@@ -456,9 +461,9 @@ namespace BRADERIA
 
 
                 String strAppPath = Application.StartupPath + @"\Config";
-                // Requires XML_params to have a first table with a first row of at least 29
-                // columns; otherwise the indexer throws.
-                String strXmlFileName = classBRADERIA.XML_params.Tables[0].Rows[0][28].ToString();
+                // Column 33 is the application's name. Requires XML_params to have a first table
+                // with a first row of at least 34 columns; otherwise the indexer throws.
+                String strXmlFileName = classBRADERIA.XML_params.Tables[0].Rows[0][33].ToString();
                 classBRADERIA.Save_Applications_to_disk(strAppPath + @"\Aplicaciones\" + strXmlFileName + ".xml");
             }
             
@@ -517,6 +522,11 @@ namespace BRADERIA
         private void btnDwn_Click(object sender, EventArgs e)
         {
             classBRADERIA.Send_Cmd(34);
+        }
+
+        private void dPfrm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            cerrada = true;
         }
 
         private void tmrT5_Tick(object sender, EventArgs e)

@@ -55,9 +55,9 @@ namespace BRADERIA
             double d;
             for (i = 1; i <= puntos; i++)
             {
-                Av[i - 1] = xVal[i - 1];
+                Av[i] = xVal[i - 1];
                 // Only column 1 of b holds the y values, so column 1 of the product Qᵀ·b is Qᵀy.
-                this.b[i - 1, 1] = yval[i - 1];
+                this.b[i, 1] = yval[i - 1];
             }
             for (a = 1; a <= puntos; a++)
             {

@@ -455,26 +455,20 @@ namespace BRADERIA
                   // are kept.
                   if (Puntos >= 3)
                     {
-                      int info;
-                      alglib.barycentricinterpolant b1;
-                      alglib.polynomialfitreport rep;
+                      leastSquare ls = new leastSquare();
 
-                      // Four basis functions give a cubic least-squares fit over the first Puntos
+                      // Four coefficients give a cubic least-squares fit over the first Puntos
                       // pairs, with pressure taken relative to Blanco.
-                      alglib.polynomialfit(pares.presiones, pares.ConcReal, Puntos, 4, out info, out b1, out rep);
+                      ls.Aproxima(pares.presiones, pares.ConcReal, Puntos, 4);
 
-                      double[] c;
-
-                      // The power basis comes out lowest order first: c[0] is the constant and
-                      // c[3] the cubic term.
-                      alglib.polynomialbar2pow(b1, out c);
-                      // P1 holds the cubic term and P4 the constant. The grid rows labelled P3..P0
-                      // therefore show P1..P4 in that order, and Coeficientes[0] stores the cubic
-                      // term.
-                      P1 = c[3];
-                      P2 = c[2];
-                      P3 = c[1];
-                      P4 = c[0];
+                      // The coefficients come out lowest order first, from x[1]: x[1] is the
+                      // constant and x[4] the cubic term. P1 holds the cubic term and P4 the
+                      // constant. The grid rows labelled P3..P0 therefore show P1..P4 in that
+                      // order, and Coeficientes[0] stores the cubic term.
+                      P1 = ls.x[4];
+                      P2 = ls.x[3];
+                      P3 = ls.x[2];
+                      P4 = ls.x[1];
 
                   }
                   else
@@ -562,6 +556,15 @@ namespace BRADERIA
                  public static double [] concs;
                  public static int n;
             }
+        }
+
+        /// <summary>
+        /// Text shown over a point of the graph: its pressure and its concentration.
+        /// </summary>
+        private string MyPointValueHandler(ZedGraphControl sender, GraphPane pane, CurveItem curve, int iPt)
+        {
+            PointPair pt = curve[iPt];
+            return _presion + ": " + pt.X.ToString("0.00") + "\r\n" + _concentracion + ": " + pt.Y.ToString("0.0000");
         }
 
         /// <summary>

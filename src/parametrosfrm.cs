@@ -409,9 +409,9 @@ private void comboApp_SelectedIndexChanged(object sender, EventArgs e)
                 classBRADERIA.parametros.leng = classBRADERIA.Lenguaje.English;
                 classBRADERIA.XML_params.Tables[0].Rows[0][34] = "English";
             }
-            // The file name comes from column 28 of the loaded set, not from comboApp as in the
-            // unit handler.
-            string ss = Convert.ToString(classBRADERIA.XML_params.Tables[0].Rows[0][28]);
+            // The file name is the application's name, column 33 of the loaded set, not comboApp
+            // as in the unit handler.
+            string ss = Convert.ToString(classBRADERIA.XML_params.Tables[0].Rows[0][33]);
             classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\" + ss + ".xml");
             classBRADERIA.Read_params_from_disk(ApplDirPath);
             dGrid.DataSource = classBRADERIA.ApplicationParameters;
