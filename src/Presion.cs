@@ -471,7 +471,6 @@ namespace BRADERIA
             // Crisol_B, Oven. Crisol_B is hidden because only data[1].T2 gets a pressure value.
             dGView.Columns[0].Width = 130;   // Parámetro
             dGView.Columns[1].Width = 130;   // Crisol A
-            dGView.Columns[2].Width = 0;     // Crisol B
             dGView.Columns[2].Visible = false; // Crisol B
             dGView.Columns[3].Width = 130;    // Oven
 

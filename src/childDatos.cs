@@ -52,7 +52,6 @@ namespace BRADERIA
             gridResults.Columns[4].Width = 90;
             gridResults.Columns[5].Width = 100;
             // Presiones stays in the table but is not shown.
-            gridResults.Columns[6].Width = 0;
             gridResults.Columns[7].Width = 100;
             gridResults.Columns[6].Visible = false;
 

@@ -5,10 +5,11 @@
  *
  *   balanza PORT WEIGHT
  *
- * A new weight typed on standard input is put on the pan; Tare (ESC T) from
+ * A new weight typed on standard input is put on the (untared) pan; Tare (ESC T) from
  * the program makes the balance weigh zero from then on.
  */
 #define _XOPEN_SOURCE 600
+#define _DEFAULT_SOURCE
 #include <fcntl.h>
 #include <poll.h>
 #include <stdio.h>
@@ -43,7 +44,7 @@ int main(int argc, char **argv)
         }
         if (p[1].revents & POLLIN) {
             if (!fgets(b, sizeof b, stdin)) in = -1;
-            else peso = atof(b);
+            else { peso = atof(b); tara = 0; }
         }
         int n = snprintf(b, sizeof b, "+ %10.4f g\r\n", peso - tara);
         if (write(m, b, n) < 0) return 1;

@@ -20,6 +20,7 @@ public static class Programa
 {
     public static MainContainer Main;
     public static string Carpeta;
+    static Exception Error;
     static Process balanza;
 
     // The test host is not the program: argv[0] is pointed at the program so that
@@ -56,6 +57,8 @@ public static class Programa
         MainContainer m = null;
         Thread ui = new Thread(() =>
         {
+            // An exception in the program's handlers fails the test that waits on it.
+            Application.ThreadException += (s, e) => Error = e.Exception;
             m = new MainContainer();
             m.Shown += (s, e) => listo.Set();
             Application.Run(m);
@@ -74,8 +77,8 @@ public static class Programa
         balanza.StandardInput.Flush();
     }
 
-    public static void Ui(Action a) { Main.Invoke(a); }
-    public static T Ui<T>(Func<T> f) { return (T)Main.Invoke(f); }
+    public static void Ui(Action a) { if (Main.InvokeRequired) Main.Invoke(a); else a(); }
+    public static T Ui<T>(Func<T> f) { return Main.InvokeRequired ? (T)Main.Invoke(f) : f(); }
 
     public static T Campo<T>(object o, string nombre)
     {
@@ -99,6 +102,7 @@ public static class Programa
         DateTime limite = DateTime.Now.AddSeconds(segundos);
         while (!Ui(condicion))
         {
+            if (Error != null) { Exception e = Error; Error = null; throw new Exception("in the program", e); }
             if (DateTime.Now > limite) throw new TimeoutException(que);
             Thread.Sleep(100);
         }
