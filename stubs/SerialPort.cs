@@ -96,8 +96,8 @@ namespace System.IO.Ports
 
         public void Close()
         {
-            lectura.Close();
-            escritura.Close();
+            if (lectura != null) lectura.Close();
+            if (escritura != null) escritura.Close();
         }
     }
 }
