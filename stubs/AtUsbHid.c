@@ -38,7 +38,7 @@ static int toward(int v, int target, int step)
 static void step(void)
 {
     if (sosa) presion_sp += 2;
-    presion = toward(presion, presion_sp, 100);
+    presion = toward(presion, presion_sp, 250);
     t_crisol = toward(t_crisol, sp_crisol, 5);
     t_oven = toward(t_oven, sp_oven, 5);
 }

@@ -126,6 +126,16 @@ public static class Programa
         return texto;
     }
 
+    public static void CerrarMensajes()
+    {
+        System.Threading.Thread.Sleep(500);
+        Ui(() =>
+        {
+            foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                if (f.GetType().Name == "MessageBoxForm") f.Close();
+        });
+    }
+
     /// <summary>The window of type T that the menu opened, or null.</summary>
     public static T Ventana<T>() where T : Form
     {

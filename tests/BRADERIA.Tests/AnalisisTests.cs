@@ -1,0 +1,150 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using BRADERIA;
+using Mono.Data.Sqlite;
+using Xunit;
+
+/// <summary>J3 analysis run, J15 over-pressure protection, J8 leak check.</summary>
+public class AnalisisTests
+{
+    static void Muestra(string id, string peso)
+    {
+        Programa.Ui(() =>
+        {
+            childStack.dGrid.Rows.Clear();
+            childStack.dGrid.Rows.Add(new object[] { 1, id, peso });
+        });
+    }
+
+    static void TiemposCortos()
+    {
+        Programa.Ui(() =>
+        {
+            classBRADERIA.parametros.Tiempo_llenado_trampa = 1;
+            classBRADERIA.parametros.Tiempo_blanco = 1;
+            classBRADERIA.parametros.Tiempo_dosif_Reactivo = 8;
+            classBRADERIA.parametros.Tiempo_analisis = 1;
+            classBRADERIA.parametros.Tiempo_despresurizacion = 1;
+            classBRADERIA.parametros.Tiempo_lavado = 1;
+            classBRADERIA.parametros.Tiempo_secado = 1;
+            classBRADERIA.parametros.Tiempo_retardo_agitacion = 1;
+        });
+    }
+
+    /// <summary>Puts back the application's times, and cancels a run a failed test left going.</summary>
+    static void Restaurar(Analisis an)
+    {
+        Programa.Ui(() =>
+        {
+            if (classBRADERIA.crisolA_busy) Programa.Llamar(an, "Cancelar_analisis", 0);
+            classBRADERIA.Read_params_from_disk(Application.StartupPath + @"\Config\Aplicaciones");
+        });
+    }
+
+    [Fact]
+    public void A_run_goes_through_every_phase_and_stores_its_result()
+    {
+        Analisis an = Programa.Ventana<Analisis>();
+        Label lblT = Programa.Campo<Label>(an, "lblT");
+        TiemposCortos();
+        try
+        {
+            Muestra("RUN-1", "0,5000");
+            Programa.Clic(an, "btnStart");
+            Programa.Espera(() => classBRADERIA.Analizando, 20, "analysis phase");
+            Programa.Espera(() => classBRADERIA.Presiones[0] > 20, 20, "soda raises the pressure");
+            Programa.Espera(() => lblT.Text == "Análisis finalizado", 150, "end of the run");
+        }
+        finally { Restaurar(an); }
+
+        Assert.InRange(classBRADERIA.Presiones[0], -1, 1);
+        Assert.Equal(0, Programa.Ui(() => childStack.dGrid.Rows.Count - 1));
+        DataTable t = Leer("RUN-1");
+        Assert.Equal(1, t.Rows.Count);
+        double presion = (double)t.Rows[0]["Presion"];
+        Assert.InRange(presion, 20, 400);
+        Assert.Equal(0.5, t.Rows[0]["Peso"]);
+        Assert.Equal(classBRADERIA.Analisis.Resultado[0], t.Rows[0]["Resultado"]);
+        Assert.True((double)t.Rows[0]["Resultado"] > 0);
+        Assert.Equal("% CaC2", t.Rows[0]["Unidad"]);
+        Assert.Equal(String.Format("{0:0.00}", t.Rows[0]["Resultado"]) + " % CaC2", Programa.Campo<Label>(an, "lblRes").Text);
+    }
+
+    public static DataTable Leer(string id)
+    {
+        SqliteDataAdapter da = new SqliteDataAdapter("SELECT Peso, Presion, Resultado, Unidad FROM Results WHERE Id = @id", "Data Source=Resultados/datos.mdb");
+        da.SelectCommand.Parameters.AddWithValue("@id", id);
+        DataTable t = new DataTable();
+        da.Fill(t);
+        return t;
+    }
+
+    [Fact]
+    public void ANALIZAR_refuses_a_bad_first_row_with_its_message_and_starts_nothing()
+    {
+        Analisis an = Programa.Ventana<Analisis>();
+        Programa.Ui(() => childStack.dGrid.Rows.Clear());
+        Programa.Clic(an, "btnStart");
+        Assert.Equal("Faltan datos en la Primera fila de la tabla de entrada", Programa.Mensaje());
+
+        string[,] casos = { { "", "0,5" }, { "M-abc", "abc" }, { "M-cero", "0" } };
+        string[] mensajes = { "La muestra no tiene Id", " Error en la entrada del Peso de la muestra", " Error en la entrada del Peso de la muestra" };
+        for (int i = 0; i < mensajes.Length; i++)
+        {
+            Muestra(casos[i, 0], casos[i, 1]);
+            Programa.Clic(an, "btnStart");
+            Assert.Equal(mensajes[i], Programa.Mensaje());
+            Assert.Equal(casos[i, 0], Programa.Ui(() => childStack.dGrid.Rows[0].Cells[1].Value));
+            Assert.False(classBRADERIA.crisolA_busy);
+        }
+        Programa.Ui(() => childStack.dGrid.Rows.Clear());
+    }
+
+    [Fact]
+    public void Over_pressure_depressurises_and_cancels_the_run()
+    {
+        Analisis an = Programa.Ventana<Analisis>();
+        TiemposCortos();
+        try
+        {
+            Muestra("OVER-1", "1,0");
+            Programa.Clic(an, "btnStart");
+            Programa.Espera(() => classBRADERIA.Analizando, 20, "analysis phase");
+            Programa.Ui(() =>
+            {
+                classBRADERIA.Cmd_buffer[2] = 1900 % 256;
+                classBRADERIA.Cmd_buffer[3] = 1900 >> 8;
+                classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
+            });
+            Assert.Equal("Presión máxima excedida, se ha activado la protección", Programa.Mensaje(30));
+        }
+        finally { Restaurar(an); }
+        Assert.False(classBRADERIA.crisolA_busy);
+        Assert.Equal("Análisis cancelado", Programa.Ui(() => Programa.Campo<Label>(an, "lblT").Text));
+        // Frames over the limit while it vents trip the protection again.
+        Programa.Espera(() => classBRADERIA.Presiones[0] < 100, 20, "vented");
+        Programa.CerrarMensajes();
+        Assert.Equal(0, Leer("OVER-1").Rows.Count);
+    }
+
+    [Fact]
+    public void Leak_check_pressurises_keeps_the_pressure_and_releases()
+    {
+        Programa.Clic(Programa.Menu, "btnFugas");
+        Programa.Espera(() => Programa.Ventana<Presion>() != null, 10, "leak check window");
+        Presion p = Programa.Ventana<Presion>();
+        Programa.Ui(() => Programa.Campo<TextBox>(p, "txtTime").Text = "1");
+        Programa.Clic(p, "btnCheck");
+        Timer check = Programa.Campo<Timer>(p, "tmrCheckA");
+        Programa.Espera(() => check.Enabled, 10, "pressure taken after settling");
+        Assert.InRange(p.PA_max, 1450, 1550);
+        Assert.Equal(60000, check.Interval);
+        Programa.Ui(() => Assert.Equal(string.Format("{0:0}", classBRADERIA.Presiones[0]), Programa.Campo<DataGridView>(p, "dGView").Rows[1].Cells[1].Value));
+        Assert.True(p.valoresA.Count > 10);
+
+        Programa.Clic(p, "btnOpen");
+        Programa.Espera(() => classBRADERIA.Presiones[0] < 1, 10, "released");
+        Programa.Ui(() => p.Close());
+    }
+}
