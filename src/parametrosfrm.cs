@@ -240,9 +240,9 @@ namespace BRADERIA
                 DGCel.RowNumber = 22;
                 classBRADERIA.parametros.Tiempo_llenado_trampa = Convert.ToByte(dGrid[DGCel]);
                 classBRADERIA.XML_params.Tables[0].Rows[0][16] = classBRADERIA.parametros.Tiempo_llenado_trampa;
-                // Saved under the name shown in comboApp. The line after the try saves again under
-                // the name in grid row 18.
-                classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\"+comboApp.Text + ".xml");
+                // Saved under the active application's name, column 33. The line after the try
+                // saves again under the name in grid row 18.
+                classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\"+classBRADERIA.XML_params.Tables[0].Rows[0][33] + ".xml");
                 
                 
                 // PARA QUE SE ACTUALICEN LOS CAMBIOS ENSEGUIDA
@@ -409,8 +409,7 @@ private void comboApp_SelectedIndexChanged(object sender, EventArgs e)
                 classBRADERIA.parametros.leng = classBRADERIA.Lenguaje.English;
                 classBRADERIA.XML_params.Tables[0].Rows[0][34] = "English";
             }
-            // The file name is the application's name, column 33 of the loaded set, not comboApp
-            // as in the unit handler.
+            // The file name is the application's name, column 33 of the loaded set.
             string ss = Convert.ToString(classBRADERIA.XML_params.Tables[0].Rows[0][33]);
             classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\" + ss + ".xml");
             classBRADERIA.Read_params_from_disk(ApplDirPath);
@@ -436,9 +435,8 @@ private void comboApp_SelectedIndexChanged(object sender, EventArgs e)
                 classBRADERIA.parametros.unidad_medida = "Litraje";
                 classBRADERIA.XML_params.Tables[0].Rows[0][35] = "Litraje";
             }
-            // Saved under comboApp's text, which is empty until an application has been picked in
-            // this form.
-            classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\" + comboApp.Text + ".xml");
+            // Saved under the active application's name, column 33, as the language handler does.
+            classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\" + classBRADERIA.XML_params.Tables[0].Rows[0][33] + ".xml");
             classBRADERIA.Read_params_from_disk(ApplDirPath);
             dGrid.DataSource = classBRADERIA.ApplicationParameters;
             dGrid.Refresh();
