@@ -71,9 +71,9 @@ public class ParametrosTests
             Assert.Equal("English", Archivo("Otra")[34]);
             Assert.Equal("Español", Archivo("Carburo")[34]);
             Assert.False(File.Exists(Path.Combine(Programa.Carpeta, "Config", "Aplicaciones", "60.xml")));
-            Programa.Clic(Programa.Menu, "btnDatos");
-            Programa.Espera(() => Programa.Ventana<childDatos>() != null, 10, "results window");
-            Programa.Espera(() => Programa.Ventana<childDatos>().Text == "Last Analysis", 10, "English title");
+            Programa.Ui(() => f.Close());
+            f = Abrir();
+            Assert.Equal("ANALYZER PARAMETERS", Programa.Ui(() => f.Text));
 
             Elegir(f, 19, "comboUnit", "Litraje");
             Assert.Equal("Litraje", Archivo("Otra")[35]);
@@ -93,7 +93,6 @@ public class ParametrosTests
                 classBRADERIA.parametros.leng = classBRADERIA.Lenguaje.Español;
                 classBRADERIA.Read_params_from_disk(Application.StartupPath + @"\Config\Aplicaciones");
                 f.Close();
-                Programa.Ventana<childDatos>().Close();
             });
         }
         Assert.Equal(classBRADERIA.Lenguaje.Español, classBRADERIA.parametros.leng);
