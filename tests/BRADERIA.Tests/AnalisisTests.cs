@@ -142,9 +142,20 @@ public class AnalisisTests
         Assert.Equal(60000, check.Interval);
         Programa.Ui(() => Assert.Equal(string.Format("{0:0}", classBRADERIA.Presiones[0]), Programa.Campo<DataGridView>(p, "dGView").Rows[1].Cells[1].Value));
         Assert.True(p.valoresA.Count > 10);
+        // ABRIR CRISOL refuses while the circuit is under pressure.
+        Analisis an = Programa.Ventana<Analisis>();
+        Programa.Clic(an, "btnAbrir");
+        Assert.Equal("¡¡Crisol presurizado!!", Programa.Mensaje());
+        Assert.True(classBRADERIA.Equipo.crisol_cerrado);
 
         Programa.Clic(p, "btnOpen");
         Programa.Espera(() => classBRADERIA.Presiones[0] < 1, 10, "released");
-        Programa.Ui(() => p.Close());
+        Programa.Clic(an, "btnAbrir");
+        Programa.Espera(() => classBRADERIA.Equipo.crisol_abierto, 5, "crucible opened");
+        Programa.Ui(() =>
+        {
+            classBRADERIA.Send_Cmd(classBRADERIA.CERRAR_CRISOL);
+            p.Close();
+        });
     }
 }
