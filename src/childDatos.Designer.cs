@@ -55,6 +55,7 @@ namespace BRADERIA
             this.Text = "ULTIMOS ANALISIS REALIZADOS";
             this.Load += new System.EventHandler(this.childDatos_Load);
             this.Resize += new System.EventHandler(this.childDatos_Resize);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.childDatos_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.gridResults)).EndInit();
             this.ResumeLayout(false);
         }

@@ -9,7 +9,7 @@ namespace BRADERIA
     public partial class childDatos : Form
     {
         /// <summary>
-        /// Public static, so it is shared by every instance of this form. Load sets it to false.
+        /// Public static, so it is shared by every instance of this form: false from Load until FormClosed.
         /// </summary>
         public static Boolean cerrada = true;
         /// <summary>
@@ -167,6 +167,11 @@ namespace BRADERIA
             private void childDatos_Resize(object sender, EventArgs e)
         {
             Resise();
+        }
+
+        private void childDatos_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            cerrada = true;
         }
 
     }

@@ -85,7 +85,7 @@ namespace BRADERIA
 
         private void btnFugas_Click(object sender, EventArgs e)
         {
-            if (Presion.cerrada)
+            if (Presion.cerrada || presion == null || presion.IsDisposed)
                 presion = new Presion();
             presion.Show();
         }

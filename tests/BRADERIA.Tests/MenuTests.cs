@@ -28,6 +28,13 @@ public class MenuTests
         Programa.Espera(() => !childDatos.Actualizar, 5, "reload");
         DataTable t = (DataTable)Programa.Ui(() => Programa.Campo<DataGridView>(d, "gridResults").DataSource);
         Assert.Single(t.Select("Id = 'MENU-DB' AND Peso = 0.8"));
+
+        // Closed by the window manager (or Alt+F4), then asked for again: a new list.
+        Programa.Ui(() => d.Close());
+        Programa.Clic(Programa.Menu, "btnDatos");
+        Programa.Espera(() => Programa.Ventana<childDatos>() != null && Programa.Ventana<childDatos>().Visible, 10, "list reopened");
+        Assert.NotSame(d, Programa.Ventana<childDatos>());
+        Programa.Ui(() => Programa.Ventana<childDatos>().Close());
     }
 
     [Fact]
@@ -38,6 +45,15 @@ public class MenuTests
         Programa.Espera(() => p.valoresA.Count > 3, 10, "pressure graphed");
         DataGridView g = Programa.Campo<DataGridView>(p, "dGView");
         Programa.Ui(() => Assert.Equal(string.Format("{0:0.0}", classBRADERIA.Temperaturas[2]), g.Rows[0].Cells[3].Value));
+
+        // The leak check opens beside it as a window of its own.
+        Presion antes = Programa.Campo<Presion>(Programa.Menu, "presion");
+        Programa.Clic(Programa.Menu, "btnFugas");
+        Programa.Espera(() => Programa.Campo<Presion>(Programa.Menu, "presion") != antes, 5, "leak check");
+        Presion fugas = Programa.Campo<Presion>(Programa.Menu, "presion");
+        Programa.Espera(() => fugas.Visible && fugas.valoresA.Count > 3, 10, "leak check graphed");
+        Assert.NotSame(p, fugas);
+        Programa.Ui(() => fugas.Close());
         Programa.Ui(() => padre.Close());
         Assert.True(PadreFrm.cerrada);
     }
