@@ -458,8 +458,9 @@ namespace BRADERIA
                       leastSquare ls = new leastSquare();
 
                       // Four coefficients give a cubic least-squares fit over the first Puntos
-                      // pairs, with pressure taken relative to Blanco.
-                      ls.Aproxima(pares.presiones, pares.ConcReal, Puntos, 4);
+                      // pairs, with pressure taken relative to Blanco. Three points give the
+                      // quadratic through them, and the cubic term x[4] stays 0.
+                      ls.Aproxima(pares.presiones, pares.ConcReal, Puntos, Math.Min(Puntos, 4));
 
                       // The coefficients come out lowest order first, from x[1]: x[1] is the
                       // constant and x[4] the cubic term. P1 holds the cubic term and P4 the

@@ -13,10 +13,6 @@ namespace BRADERIA
     /// </summary>
     public class recalculoFrm : Form
     {
-        /// <summary>
-        /// Static, so it is shared by all instances: false from Load until FormClosed.
-        /// </summary>
-        public static bool cerrada = true;
         private DataGridView gridRecalculo;
         private IContainer components = null;
 
@@ -27,7 +23,6 @@ namespace BRADERIA
 
         private void recalculoFrm_Load(object sender, EventArgs e)
         {
-            cerrada = false;
             LeerTableResults();
             gridRecalculo.Columns[2].DefaultCellStyle.Format = "0.0000";
             gridRecalculo.Columns[3].DefaultCellStyle.Format = "0.00";
@@ -88,11 +83,6 @@ namespace BRADERIA
             }
         }
 
-        private void recalculoFrm_FormClosed(object sender, FormClosedEventArgs e)
-        {
-            cerrada = true;
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -120,7 +110,6 @@ namespace BRADERIA
             this.Controls.Add(this.gridRecalculo);
             this.Name = "recalculoFrm";
             this.Text = "Recálculo";
-            this.FormClosed += new FormClosedEventHandler(this.recalculoFrm_FormClosed);
             this.Load += new EventHandler(this.recalculoFrm_Load);
             ((ISupportInitialize)(this.gridRecalculo)).EndInit();
             this.ResumeLayout(false);

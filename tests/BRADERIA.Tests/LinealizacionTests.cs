@@ -47,6 +47,7 @@ public class LinealizacionTests
         ResultadosTests.Guardar("LIN-1", 0.5, 40);
         ResultadosTests.Guardar("LIN-2", 1.0, 80);
         ResultadosTests.Guardar("LIN-3", 1.5, 120);
+        ResultadosTests.Guardar("LIN-4", 1.0, 160);
         double[] antes = (double[])classBRADERIA.parametros.Coeficientes.Clone();
         linFrm f = Abrir();
         DataGridView g = Programa.Campo<DataGridView>(f, "dataGridViewPatrones");
@@ -65,10 +66,17 @@ public class LinealizacionTests
         Programa.Clic(f, "btnLin");
         Assert.Equal("Error de datos en el valor del Patrón", Programa.Mensaje());
 
-        // Linealizar, then Descartar: the old calibration stays.
+        // Two standards and the zero point: the quadratic through the three. Then Descartar: the
+        // old calibration stays.
+        Seleccionar(g, "LIN-1", "LIN-4");
+        Programa.Espera(() => lin.Enabled, 5, "Linealizar enabled with two standards");
         Programa.Ui(() => patron.Text = "2.5");
         Programa.Clic(f, "btnLin");
         Programa.Espera(() => lin.Text == "Aplicar", 10, "fitted");
+        double[] q = { Programa.Campo<double>(f, "P1"), Programa.Campo<double>(f, "P2"), Programa.Campo<double>(f, "P3"), Programa.Campo<double>(f, "P4") };
+        Assert.Equal(0, q[0]);
+        foreach (double[] pc in new[] { new double[] { 0, 0 }, new double[] { 40, 1.25 }, new double[] { 160, 2.5 } })
+            Assert.Equal(pc[1], q[1] * pc[0] * pc[0] + q[2] * pc[0] + q[3], 9);
         Programa.Clic(f, "btnCancel");
         Programa.Espera(() => lin.Text == "Linealizar", 10, "discarded");
         Assert.Equal(antes, classBRADERIA.parametros.Coeficientes);
