@@ -7,7 +7,8 @@
  * soda on (4) raises the pressure a few mbar each poll until soda off (6);
  * SET_PRESION (14) brings the transducer to its payload, in counts; 18, 22,
  * 23 and 24 vent it; temperatures, in ADC counts, move toward the setpoints
- * that 50, 60, 45, 20, 21 and SET_PERFIL (155) send; 34/35 piston down/up;
+ * that 50, 60, 45, 20 and 21 send (SET_PERFIL, 155, only stores the
+ * application's profile and moves neither); 34/35 piston down/up;
  * 40/41 crucible open/closed; 44/45 standby on/off. One step per poll (0).
  */
 #include <pthread.h>
@@ -70,7 +71,6 @@ int writeData(const unsigned char *b)
     case 18: case 22: case 23: case 24: presion_sp = ZERO_COUNTS; sosa = 0; break;
     case 20: case 21: case 45: case 50: sp_crisol = payload(b, 2); break;
     case 60: sp_oven = payload(b, 2); break;
-    case 155: sp_crisol = payload(b, 3); break;
     case 34: piston_dwn = 1; break;
     case 35: piston_dwn = 0; break;
     case 40: crisol_abierto = 1; crisol_cerrado = 0; break;

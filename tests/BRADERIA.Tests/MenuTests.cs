@@ -72,13 +72,25 @@ public class MenuTests
             Programa.Clic(cal, "btnDwn");
             Programa.Espera(() => classBRADERIA.Equipo.piston_dwn, 5, "piston down");
             Assert.True(Programa.Campo<ZedGraph.PointPairList>(cal, "Temperatura").Count > 0);
+
+            // End of the first pass: back to 55 ºC for the second pressure, and the application
+            // saved after the message without moving the live setpoint.
+            Programa.Main.BeginInvoke((Action)(() => Programa.Llamar(cal, "tmrT4_Tick", null, EventArgs.Empty)));
+            Assert.StartsWith("Termical Parameters", Programa.Mensaje());
+            System.Threading.Thread.Sleep(2000);
+            Assert.Equal(55, classBRADERIA.Setpoints[0], 0);
+            Assert.True(Programa.Campo<bool>(cal, "dP_2") && Programa.Campo<bool>(cal, "dT_start"));
         }
         finally
         {
             Programa.Ui(() =>
             {
                 cal.Close();
-                classBRADERIA.Save_Applications_to_disk(Programa.Aplicacion);
+                // The application's crucible setpoint back, as Parámetros sends it.
+                short sp = classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_crisol, 0);
+                classBRADERIA.Cmd_buffer[3] = (byte)(sp >> 8);
+                classBRADERIA.Cmd_buffer[2] = (byte)(sp % 256);
+                classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
             });
         }
         Assert.True(dPfrm.cerrada);
