@@ -44,11 +44,11 @@ namespace BRADERIA
             try
             {
                 if (_port != null) // already connected
-                    throw new Exception("Already connected: " + _port.PortName);
+                    return false;
                 _port = new System.IO.Ports.SerialPort();             
                 _port.PortName = port; 
-                // The port is opened before the line settings are applied; if Open fails, _port is
-                // still set, so later Connect calls report already connected.
+                // The port is opened before the line settings are applied; if Open or a setting
+                // fails, the catch below closes it and clears _port for a later Connect.
                 _port.Open(); // open the port to set the parameters
 
                 // Set the port parameters to Kern balance requirements
@@ -68,6 +68,7 @@ namespace BRADERIA
                 _port.ReceivedBytesThreshold = 1;  // trigger DataReceived event after each character
                 _port.ReadTimeout = 1000;          // timeout after 1 seconds
                 _port.WriteTimeout = 1000;         // ditto
+                _port.NewLine = "\r";              // the balance ends each line with <cr>
  
                 _port.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(DataReceived); // hookup the data received callback
 
@@ -83,6 +84,8 @@ namespace BRADERIA
             catch (System.Exception)
             {
                 // do not point a debug msg box here, it will cause a deadlock
+                if (_port != null) _port.Close();
+                _port = null;
                 return false;
             }
         }
@@ -224,10 +227,9 @@ namespace BRADERIA
                 else
                 {
                     _notReadyCounter = 0;
-                    // Only lines with a unit of grams or kilograms count as stable here, since
-                    // both contain "g"; an error line such as "ErrOLb" has none and is reported as
-                    // Ok.
-                    if (_text.Contains("g"))
+                    // Only lines marked "stable" count as stable; an unstable weight line or an
+                    // error line such as "ErrOLb" is reported as Ok.
+                    if (_text.Contains("stable"))
                         _status = Status.Stable;
                     else
                         _status = Status.Ok;
@@ -250,9 +252,9 @@ namespace BRADERIA
         /// </summary>
         public static void Tare()
         {
-            // Tare is sent only while the balance has answered within the timeout; before Connect
-            // the status is Unknown, so _port is not used.
-            if (_status != Status.Unknown)
+            // Tare is sent only while the balance has answered within the timeout and the port is
+            // open; before Connect the status is Unknown, so _port is not used.
+            if (_status != Status.Unknown && _port != null)
                 _port.WriteLine(((char)0x1B) + "T" );
         }
     }

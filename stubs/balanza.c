@@ -1,11 +1,12 @@
 /*
  * Stand-in for the Kern balance on its serial line. No balance is attached here:
  * this makes a pseudo-terminal, links it under the port's name and writes the
- * balance's lines ("+     1.2345 g") five times a second.
+ * balance's lines ("+     1.2345 g stable", each ended by CR) five times a second.
  *
  *   balanza PORT WEIGHT
  *
- * A new weight typed on standard input is put on the (untared) pan; Tare (ESC T) from
+ * A new weight typed on standard input is put on the (untared) pan, and the first
+ * five lines after it lack "stable" while the pan settles; Tare (ESC T) from
  * the program makes the balance weigh zero from then on.
  */
 #define _XOPEN_SOURCE 600
@@ -22,7 +23,7 @@ int main(int argc, char **argv)
 {
     if (argc < 3) { fprintf(stderr, "usage: balanza PORT WEIGHT\n"); return 2; }
     double peso = atof(argv[2]), tara = 0;
-    int in = 0;
+    int in = 0, asentando = 0;
     int m = posix_openpt(O_RDWR | O_NOCTTY);
     if (m < 0 || grantpt(m) || unlockpt(m)) { perror("pty"); return 1; }
     int s = open(ptsname(m), O_RDWR | O_NOCTTY);   /* keeps the line up between users */
@@ -44,9 +45,10 @@ int main(int argc, char **argv)
         }
         if (p[1].revents & POLLIN) {
             if (!fgets(b, sizeof b, stdin)) in = -1;
-            else { peso = atof(b); tara = 0; }
+            else { peso = atof(b); tara = 0; asentando = 5; }
         }
-        int n = snprintf(b, sizeof b, "+ %10.4f g\r\n", peso - tara);
+        int n = snprintf(b, sizeof b, "+ %10.4f g%s\r", peso - tara, asentando ? "" : " stable");
+        if (asentando) asentando--;
         if (write(m, b, n) < 0) return 1;
     }
 }

@@ -39,9 +39,11 @@ public class BalanzaTests
     [Fact]
     public void Balance_reads_weighs_tares_and_reconnects()
     {
+        // Lines end with CR alone; those without "stable" are read while the pan settles.
         Programa.Pesar(2.5);
-        Programa.Espera(() => Balance.Weight == 2.5 && Balance.IsStable, 10, "weight");
-        Assert.Contains("2.5000 g", Balance.Text);
+        Programa.Espera(() => Balance.Weight == 2.5 && Balance.GetStatus == Balance.Status.Ok, 10, "settling weight");
+        Programa.Espera(() => Balance.IsStable, 10, "stable weight");
+        Assert.EndsWith("2.5000 g stable", Balance.Text);
 
         Programa.Ui(() => Balance.Tare());
         Programa.Espera(() => Balance.Weight == 0, 10, "tare");
@@ -49,7 +51,6 @@ public class BalanzaTests
         Programa.Ui(() => Balance.Disconnect());
         Assert.Equal(Balance.Status.Unknown, Balance.GetStatus);
         Assert.False(Programa.Ui(() => Balance.Connect("NO_HAY_PUERTO")));
-        Programa.Ui(() => Balance.Disconnect());
         Assert.True(Programa.Ui(() => Balance.Connect("COM1")));
         Assert.False(Programa.Ui(() => Balance.Connect("COM1")));
         Programa.Pesar(1.5);
