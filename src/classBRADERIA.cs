@@ -280,12 +280,12 @@ namespace BRADERIA
 		{
             XML_params = new DataSet();
             ApplicationParameters = new DataTable();
-            // Room for at most 10 application files. Read_params_from_disk indexes this array once
-            // per file in the directory.
+            // Read_params_from_disk makes this array again with one slot per file in the
+            // directory.
             Aplicaciones.nombres = new string[10];
             
             // Byte 0 is never written by Send_Cmd. The command goes in byte 1, and
-            // Save_Applications_to_disk also uses bytes 2-4.
+            // Save_Applications_to_disk also uses bytes 2-5.
             Cmd_buffer      = new Byte[8];              // 8 bytes son los que se envían (dejar esta dimensión así aunque siempre haya que enviar un caracter)
             Rx_buffer       = new Byte[64];
             Vin             = new short[8];
@@ -348,8 +348,13 @@ namespace BRADERIA
         /// </summary>
         public static void Send_Cmd(Byte cmd)          // Envía un comando al equipo
         {
-            Cmd_buffer[1] = cmd;
-            writeData(Cmd_buffer);                      // Write a report to the device
+            // The sampling timers send from other threads; the lock keeps a command from being
+            // replaced by a poll between these two lines.
+            lock (Cmd_buffer)
+            {
+                Cmd_buffer[1] = cmd;
+                writeData(Cmd_buffer);                  // Write a report to the device
+            }
         }
        
         public static void SubirPiston(int crisol)  
@@ -476,14 +481,15 @@ namespace BRADERIA
             XML_params.WriteXml(filePath);
             
             // The oven uses curve 1 (Tmax 2200) and the crucible uses curve 0. Each setpoint is
-            // sent as ADC counts, high byte in the even slot and low byte in the odd one.
+            // sent as ADC counts, low byte first as in the other setpoint commands, after the
+            // command in byte 1: the oven in bytes 2-3 and the crucible in bytes 4-5.
             short ot = Setpoint(Convert.ToDouble(parametros.Temperatura_oven), 1);
-                Cmd_buffer[2] = (Byte)(ot >> 8);
-                Cmd_buffer[1] = (Byte)(ot % 256);
+                Cmd_buffer[3] = (Byte)(ot >> 8);
+                Cmd_buffer[2] = (Byte)(ot % 256);
 
             short ct = Setpoint(Convert.ToDouble(parametros.Temperatura_crisol), 0);
-                Cmd_buffer[4] = (Byte)(ct >> 8);
-                Cmd_buffer[3] = (Byte)(ct % 256);
+                Cmd_buffer[5] = (Byte)(ct >> 8);
+                Cmd_buffer[4] = (Byte)(ct % 256);
                            
             Send_Cmd(SET_PERFIL);
         }
@@ -500,6 +506,7 @@ namespace BRADERIA
             // for dirs and apps to agree.
             int apps = Directory.GetFiles(ApplDirPath).Length;
             Aplicaciones.n = apps;
+            Aplicaciones.nombres = new string[apps];
             int n1, n2;
 
             for (int i = 0; i < apps; i++)
@@ -604,20 +611,19 @@ namespace BRADERIA
             parametros.Tiempo_dosif_Reactivo = Convert.ToUInt16(ApplicationParameters.Rows[5][1]);
 
             ApplicationParameters.Rows[6][1]  = XML_params.Tables[0].Rows[0][6];    // tiempo de limpieza
-            // These rows are declared as ushort but parsed with ToByte, so values above 255 throw.
-            parametros.Tiempo_limpieza = Convert.ToByte(ApplicationParameters.Rows[6][1]);
+            parametros.Tiempo_limpieza = Convert.ToUInt16(ApplicationParameters.Rows[6][1]);
 
             ApplicationParameters.Rows[7][1]  = XML_params.Tables[0].Rows[0][7];    // Tiempo de despresurización
-            parametros.Tiempo_despresurizacion = Convert.ToByte(ApplicationParameters.Rows[7][1]);
+            parametros.Tiempo_despresurizacion = Convert.ToUInt16(ApplicationParameters.Rows[7][1]);
 
             ApplicationParameters.Rows[8][1]  = XML_params.Tables[0].Rows[0][8];    // Tiempo de lavado
-            parametros.Tiempo_lavado = Convert.ToByte(ApplicationParameters.Rows[8][1]);
+            parametros.Tiempo_lavado = Convert.ToUInt16(ApplicationParameters.Rows[8][1]);
 
             ApplicationParameters.Rows[9][1]  = XML_params.Tables[0].Rows[0][9];    // tiempo de secado
-            parametros.Tiempo_secado = Convert.ToByte(ApplicationParameters.Rows[9][1]);
+            parametros.Tiempo_secado = Convert.ToUInt16(ApplicationParameters.Rows[9][1]);
 
             ApplicationParameters.Rows[10][1] = XML_params.Tables[0].Rows[0][10];   // tiempo de retardo en agitacion
-            parametros.Tiempo_retardo_agitacion = Convert.ToByte(ApplicationParameters.Rows[10][1]);
+            parametros.Tiempo_retardo_agitacion = Convert.ToUInt16(ApplicationParameters.Rows[10][1]);
 
             // The XML column numbers are not sequential. Columns 11, 17 and 22 are skipped, and
             // the crucible temperature comes from column 13.
@@ -660,7 +666,7 @@ namespace BRADERIA
             parametros.Temperatura_secado = Convert.ToByte(XML_params.Tables[0].Rows[0][12]); 
 
             ApplicationParameters.Rows[22][1] = XML_params.Tables[0].Rows[0][16]; // tiempo de llenado de trampa
-            parametros.Tiempo_llenado_trampa = Convert.ToByte(ApplicationParameters.Rows[22][1]);
+            parametros.Tiempo_llenado_trampa = Convert.ToUInt16(ApplicationParameters.Rows[22][1]);
 
             Termicos.P1 = Convert.ToDouble(XML_params.Tables[0].Rows[0][23]);       // Presiones de la corrección térmica
             Termicos.P2 = Convert.ToDouble(XML_params.Tables[0].Rows[0][24]);

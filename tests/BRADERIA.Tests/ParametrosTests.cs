@@ -45,9 +45,15 @@ public class ParametrosTests
         Assert.Equal("Carburo", Programa.Ui(() => g[new DataGridCell(18, 1)]));
 
         Escribir(f, 4, "12");
+        Escribir(f, 8, "300");
         Programa.Clic(f, "btnSave");
         Programa.Espera(() => classBRADERIA.parametros.Tiempo_blanco == 12, 10, "saved and read back");
         Assert.Equal("12", Archivo("Carburo")[4]);
+        Assert.Equal(300, classBRADERIA.parametros.Tiempo_lavado);
+        // The profile carries both setpoints intact after the command byte.
+        byte[] b = classBRADERIA.Cmd_buffer;
+        Assert.Equal(classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_oven, 1), (short)(b[2] | b[3] << 8));
+        Assert.Equal(classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_crisol, 0), (short)(b[4] | b[5] << 8));
         Assert.Single(Directory.GetFiles(Path.Combine(Programa.Carpeta, "Config", "Aplicaciones")));
 
         string otra = Path.Combine(Programa.Carpeta, "Config", "Aplicaciones", "Otra.xml");
@@ -57,10 +63,15 @@ public class ParametrosTests
         ds.Tables[0].Rows[0][32] = "false";
         ds.Tables[0].Rows[0][33] = "Otra";
         ds.WriteXml(otra);
+        // More than ten applications in the folder.
+        string[] extras = new string[10];
+        for (int i = 0; i < extras.Length; i++)
+            ds.WriteXml(extras[i] = Path.Combine(Programa.Carpeta, "Config", "Aplicaciones", "Extra" + i + ".xml"));
         try
         {
             Programa.Ui(() => f.Close());
             f = Abrir();
+            Assert.Equal(12, Programa.Ui(() => Programa.Campo<ComboBox>(f, "comboApp").Items.Count));
             Elegir(f, 18, "comboApp", "Otra");
             Assert.Equal(33, classBRADERIA.parametros.Tiempo_blanco);
             Assert.Equal("true", Archivo("Otra")[32]);
@@ -88,6 +99,7 @@ public class ParametrosTests
             f = Abrir();
             Elegir(f, 18, "comboApp", "Carburo");
             File.Delete(otra);
+            foreach (string e in extras) File.Delete(e);
             Programa.Ui(() =>
             {
                 classBRADERIA.parametros.leng = classBRADERIA.Lenguaje.Español;
