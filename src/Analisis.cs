@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using ZedGraph;
@@ -229,10 +230,11 @@ namespace BRADERIA
             Counter = 0;
             tmrAnalisis.Enabled = false;
             tmrMuestreo.Enabled = false;
-            classBRADERIA.Analisis.P[0] = classBRADERIA.Presion_corregida(P_media(P_actual),classBRADERIA.Temperaturas[0]);
+            double p_media = P_media(P_actual);
+            classBRADERIA.Analisis.P[0] = classBRADERIA.Presion_corregida(p_media,classBRADERIA.Temperaturas[0]);
             classBRADERIA.Analisis.Temperatura[0]=classBRADERIA.Temperaturas[0];
             //recalcular resultado:
-                classBRADERIA.Analisis.Resultado[0] = classBRADERIA.Resultado( P_media(P_actual), classBRADERIA.Analisis.Temperatura[0]);
+                classBRADERIA.Analisis.Resultado[0] = classBRADERIA.Resultado( p_media, classBRADERIA.Analisis.Temperatura[0]);
 
             classBRADERIA.Analisis.Litraje[0] = classBRADERIA.Calculo_litraje(classBRADERIA.Analisis.Resultado[0], classBRADERIA.Analisis.Temperatura[0]);
 
@@ -265,11 +267,11 @@ namespace BRADERIA
             
             classBRADERIA.crisolA_busy = false;
             btnFin.Enabled = false;
-            btnStart.Enabled = true;
-            btnStart.BackColor = Color.DodgerBlue;
             classBRADERIA.Analizando = false;
             if (btnFin.Text == _cancelar) 
             {
+                btnStart.Enabled = true;
+                btnStart.BackColor = Color.DodgerBlue;
                 Cancelar_analisis(0);
             }
             else
@@ -282,10 +284,11 @@ namespace BRADERIA
                 tmrMuestreo.Enabled = false;
                 tmrBlanco.Enabled = false;
                 tmrOffset.Enabled = false;
-                classBRADERIA.Analisis.P[0] =classBRADERIA.Presion_corregida( P_media(P_actual),classBRADERIA.Temperaturas[0]);
+                double p_media = P_media(P_actual);
+                classBRADERIA.Analisis.P[0] =classBRADERIA.Presion_corregida( p_media,classBRADERIA.Temperaturas[0]);
                 classBRADERIA.Analisis.Temperatura[0]=classBRADERIA.Temperaturas[0];
                 //recalcular resultado:
-                    classBRADERIA.Analisis.Resultado[0] = classBRADERIA.Resultado(P_media(P_actual), classBRADERIA.Analisis.Temperatura[0]);
+                    classBRADERIA.Analisis.Resultado[0] = classBRADERIA.Resultado(p_media, classBRADERIA.Analisis.Temperatura[0]);
                
                 classBRADERIA.Analisis.Litraje[0] = classBRADERIA.Calculo_litraje(classBRADERIA.Analisis.Resultado[0], classBRADERIA.Analisis.Temperatura[0]);
             
@@ -380,11 +383,20 @@ namespace BRADERIA
             aCommand1.Parameters.AddWithValue("Unidad", classBRADERIA.parametros.unidad_medida);
 
             //Ejecutar los cambios
-            aConnection1.Open();
-            aCommand1.ExecuteNonQuery();
-
-            //Cerrar la conexión
-            aConnection1.Close();
+            try
+            {
+                aConnection1.Open();
+                aCommand1.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                //Cerrar la conexión
+                aConnection1.Close();
+            }
             }
 
  
@@ -430,7 +442,8 @@ namespace BRADERIA
             }
             try
             {
-                classBRADERIA.Analisis.Peso[0] = Convert.ToDouble(pesotxt.Replace(".",","));
+                // A dot or a comma is taken as the decimal separator of the machine's culture.
+                classBRADERIA.Analisis.Peso[0] = Convert.ToDouble(pesotxt.Replace(".", ",").Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
             }
             catch
             {
@@ -668,7 +681,8 @@ namespace BRADERIA
         }
 
         /// <summary>
-        /// Stops the measuring and dosing timers, clears the plot and frees the start button. Soda
+        /// Stops the measuring, dosing and cleaning timers, clears the plot and frees the start
+        /// button. Drying, once started, runs on to put back the crucible setpoint. Soda
         /// off (6) is sent only if dosing was under way; depressurisation (22) is always sent.
         /// </summary>
         private void Cancelar_analisis(int crisol)
@@ -693,6 +707,10 @@ namespace BRADERIA
             tmrBombaOFF.Enabled = false;
             tmrBombaON.Enabled = false;
             tmrNaOH_FirstTime.Enabled = false;
+            tmrLavaDesague.Enabled = false;
+            tmrDesprSecundaria.Enabled = false;
+            tmrLavado.Enabled = false;
+            tmrPA_dwn.Enabled = false;
             GraphClear(Graph);
             valores.Clear();
             CreateGraph(Graph);

@@ -367,6 +367,7 @@ namespace BRADERIA
         private void CreateGraph(ZedGraph.ZedGraphControl zg1)
         {
             GraphPane myPane = zg1.GraphPane;
+            myPane.CurveList.Clear();
 
             // Asignar atributos basicos ()
             myPane.Title.Text = System.DateTime.Now.ToShortDateString();
@@ -418,8 +419,8 @@ namespace BRADERIA
         #region Eventos
 
         /// <summary>
-        /// The pane is also built on the control's Load event, so CreateGraph can run twice and add
-        /// the curve twice.
+        /// The pane is also built on the control's Load event; CreateGraph clears the curve list
+        /// first, so the curve is added once.
         /// </summary>
         private void Graph_Load(object sender, System.EventArgs e) { CreateGraph(Graph); }
 
@@ -506,11 +507,19 @@ namespace BRADERIA
 
         private void btnCheck_Click(object sender, EventArgs e)
         {
-            chkTime = Convert.ToInt16(txtTime.Text);
             // Whole minutes become the timer's interval in milliseconds, so "5" gives 5 * 60 *
-            // 1000 = 300000 ms. Non-numeric text throws here, and 0 or a negative value makes the
-            // interval assignment throw, all before any command is sent.
-            tmrCheckA.Interval = chkTime * 60 * 1000;
+            // 1000 = 300000 ms. Non-numeric text, 0 or a negative value is refused with msg2
+            // before any command is sent.
+            try
+            {
+                chkTime = Convert.ToInt16(txtTime.Text);
+                tmrCheckA.Interval = chkTime * 60 * 1000;
+            }
+            catch
+            {
+                MessageBox.Show(msg2);
+                return;
+            }
             // The target pressure goes into the command buffer as two bytes, low byte at index 2
             // and high byte at index 3. For 1700 that is 6 (1536) and 164, since 6 * 256 + 164 =
             // 1700.
@@ -554,6 +563,7 @@ namespace BRADERIA
                 btnCheck.Text = "Chequear";
                 _time = "Tiempo"; _presion = "Presión, mBares";
                 _curva1 = "Presión en Crisol"; msg1 = "No se ha detectado el Crisol";
+                msg2 = "Tiempo en minutos no válido";
             }
             if (classBRADERIA.parametros.leng == classBRADERIA.Lenguaje.English)
             {
@@ -561,6 +571,7 @@ namespace BRADERIA
                 btnCheck.Text = "Check";
                 _time = "Time"; _presion = "Pressure, mBars";
                 _curva1 = "Pressure in Crucible"; msg1 = "Crucible  not detected";
+                msg2 = "Invalid time in minutes";
             }
         }
 

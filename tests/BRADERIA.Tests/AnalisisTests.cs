@@ -1,9 +1,13 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using BRADERIA;
 using Mono.Data.Sqlite;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 /// <summary>J3 analysis run, J15 over-pressure protection, J8 leak check.</summary>
 public class AnalisisTests
@@ -102,6 +106,78 @@ public class AnalisisTests
     }
 
     [Fact]
+    public void ANALIZAR_reads_a_weight_with_a_dot_in_an_English_culture()
+    {
+        Analisis an = Programa.Ventana<Analisis>();
+        try
+        {
+            Muestra("EN-1", "1.25");
+            Programa.Ui(() =>
+            {
+                CultureInfo antes = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                Programa.Llamar(an, "btnStart_Click", null, EventArgs.Empty);
+                Thread.CurrentThread.CurrentCulture = antes;
+            });
+            Assert.Equal(1.25, classBRADERIA.Analisis.Peso[0]);
+        }
+        finally { Restaurar(an); }
+    }
+
+    [Fact]
+    public void FINALIZAR_saves_and_cleans_up_with_ANALIZAR_off_and_over_pressure_stops_the_cleanup()
+    {
+        Analisis an = Programa.Ventana<Analisis>();
+        Label lblT = Programa.Campo<Label>(an, "lblT");
+        Button start = Programa.Campo<Button>(an, "btnStart");
+        TiemposCortos();
+        try
+        {
+            Muestra("FIN-1", "0,5000");
+            Programa.Clic(an, "btnStart");
+            Programa.Espera(() => classBRADERIA.Analizando, 20, "analysis phase");
+            Programa.Ui(() => Programa.Campo<Button>(an, "btnFin").Text = "FINALIZAR");
+            Programa.Clic(an, "btnFin");
+            Programa.Espera(() => lblT.Text == "Limpia vias de desague", 20, "drain cleaning");
+            Assert.False(Programa.Ui(() => start.Enabled));
+            Assert.Equal(1, Leer("FIN-1").Rows.Count);
+
+            Programa.Ui(() =>
+            {
+                classBRADERIA.Cmd_buffer[2] = 1900 % 256;
+                classBRADERIA.Cmd_buffer[3] = 1900 >> 8;
+                classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
+            });
+            Assert.Equal("Presión máxima excedida, se ha activado la protección", Programa.Mensaje(30));
+            foreach (string t in new[] { "tmrLavaDesague", "tmrDesprSecundaria", "tmrLavado" })
+                Assert.False(Programa.Ui(() => Programa.Campo<Timer>(an, t).Enabled), t);
+        }
+        finally { Restaurar(an); }
+        Programa.Espera(() => classBRADERIA.Presiones[0] < 100, 20, "vented");
+        Programa.CerrarMensajes();
+    }
+
+    [Fact]
+    public void A_result_that_cannot_be_stored_is_reported()
+    {
+        Analisis an = Programa.Ventana<Analisis>();
+        string db = Path.Combine("Resultados", "datos.mdb");
+        bool habia = File.Exists(db);
+        if (habia) File.Move(db, db + ".bak");
+        try
+        {
+            File.WriteAllText(db, new string('x', 1024));
+            Programa.Main.BeginInvoke((Action)(() => Programa.Llamar(an, "InsertRecordInTableResults")));
+            Assert.Contains("not a database", Programa.Mensaje());
+        }
+        finally
+        {
+            File.Delete(db);
+            if (habia) File.Move(db + ".bak", db);
+        }
+    }
+
+    [Fact]
     public void Over_pressure_depressurises_and_cancels_the_run()
     {
         Analisis an = Programa.Ventana<Analisis>();
@@ -134,6 +210,13 @@ public class AnalisisTests
         Programa.Clic(Programa.Menu, "btnFugas");
         Programa.Espera(() => Programa.Ventana<Presion>() != null, 10, "leak check window");
         Presion p = Programa.Ventana<Presion>();
+        foreach (string minutos in new[] { "abc", "0" })
+        {
+            Programa.Ui(() => Programa.Campo<TextBox>(p, "txtTime").Text = minutos);
+            Programa.Clic(p, "btnCheck");
+            Assert.Equal("Tiempo en minutos no válido", Programa.Mensaje());
+            Assert.False(Programa.Ui(() => Programa.Campo<Timer>(p, "tmrEstabA").Enabled));
+        }
         Programa.Ui(() => Programa.Campo<TextBox>(p, "txtTime").Text = "1");
         Programa.Clic(p, "btnCheck");
         Timer check = Programa.Campo<Timer>(p, "tmrCheckA");
