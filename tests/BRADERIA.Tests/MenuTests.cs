@@ -44,7 +44,8 @@ public class MenuTests
         Presion p = Programa.Ui(() => (Presion)padre.MdiChildren[0]);
         Programa.Espera(() => p.valoresA.Count > 3, 10, "pressure graphed");
         DataGridView g = Programa.Campo<DataGridView>(p, "dGView");
-        Programa.Ui(() => Assert.Equal(string.Format("{0:0.0}", classBRADERIA.Temperaturas[2]), g.Rows[0].Cells[3].Value));
+        // The oven may still be warming, so the grid is given a tick to catch up with the reading.
+        Programa.Espera(() => string.Format("{0:0.0}", classBRADERIA.Temperaturas[2]).Equals(g.Rows[0].Cells[3].Value), 5, "oven temperature shown");
 
         // The leak check opens beside it as a window of its own.
         Presion antes = Programa.Campo<Presion>(Programa.Menu, "presion");
