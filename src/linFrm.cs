@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using ZedGraph;
 using System.Data.OleDb;
@@ -137,8 +138,9 @@ namespace BRADERIA
 
           OldParameters.Coeficientes = classBRADERIA.parametros.Coeficientes;
 
-          OldParameters.LinPoints.concs = classBRADERIA.parametros.LinPoints.concs;
-          OldParameters.LinPoints.presiones = classBRADERIA.parametros.LinPoints.presiones;
+          // The points are copied, since linearizing overwrites the live arrays in place.
+          classBRADERIA.parametros.LinPoints.concs.CopyTo(OldParameters.LinPoints.concs, 0);
+          classBRADERIA.parametros.LinPoints.presiones.CopyTo(OldParameters.LinPoints.presiones, 0);
           OldParameters.LinPoints.n = classBRADERIA.parametros.LinPoints.n;
          
           LenguajeSet();
@@ -249,7 +251,7 @@ namespace BRADERIA
         {
             double BLANCO_H2O, Valor;
             var     TableCadenas = dataGridViewPatrones.SelectedRows;
-            // The count includes one extra point with zero pressure and zero concentration,
+            // The count includes one extra point with zero concentration at the blank pressure,
             // written after the loop. Two selected standards give Puntos = 3.
             Puntos              = TableCadenas.Count + 1;
 
@@ -267,7 +269,7 @@ namespace BRADERIA
             BLANCO_H2O = (classBRADERIA.Termicos.P2 - classBRADERIA.Termicos.P1) / (classBRADERIA.Termicos.T2 - classBRADERIA.Termicos.T1) * (70.0 - classBRADERIA.Termicos.T1) + classBRADERIA.Termicos.P1;
             BLANCO_H2O *= ((classBRADERIA.BLANCO_H2O.dP2-classBRADERIA.BLANCO_H2O.dP1)/(classBRADERIA.BLANCO_H2O.H2O_2 - classBRADERIA.BLANCO_H2O.H2O_1)*(classBRADERIA.parametros.Tiempo_dosif_Reactivo - classBRADERIA.BLANCO_H2O.H2O_1)+classBRADERIA.BLANCO_H2O.dP1);
 
-            pares.presiones[TableCadenas.Count] = 0;
+            pares.presiones[TableCadenas.Count] = classBRADERIA.parametros.Blanco;
         }
 
         /** Read the stored results newer than the cutoff date */
@@ -368,9 +370,10 @@ namespace BRADERIA
          private void Graficar()
 
           {
-               double valor=0, BLANCO    = classBRADERIA.parametros.Blanco; 
+               double valor=0, BLANCO    = 0; 
                double Incremento = 1.0;
-               // Samples the curve 1300 times at steps of 1.0, starting from the blank pressure.
+               // Samples the curve 1300 times at steps of 1.0 above the blank, so it is drawn from
+               // the blank pressure on.
                for (int i = 0; i < 1300; i++)
                     {
                          valor = (P1 * Math.Pow(BLANCO, 3) + P2 * Math.Pow(BLANCO, 2) + P3 * (BLANCO) + P4);
@@ -408,14 +411,25 @@ namespace BRADERIA
                   }
                   try
                   {
-                       // A typed dot is changed to a comma before parsing with the current
-                       // culture, so "1.5" is read as "1,5".
-                       dValor_Patron = Convert.ToDouble(txtPatron.Text.Replace(".", ","));
+                       // A typed dot or comma is taken as the decimal separator of the current
+                       // culture, so "1.5" and "1,5" are both read as 1.5.
+                       dValor_Patron = Convert.ToDouble(txtPatron.Text.Replace(".", ",").Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                   }
                   catch 
                   {
                       MessageBox.Show(msg2);
                       return;
+                  }
+
+                  // Puntos counts the zero point, so this allows at most 15 selected standards,
+                  // which matches msg3. It is checked before the table is read into the 40-slot
+                  // arrays and before the calibration factor is reset.
+                  if (dataGridViewPatrones.SelectedRows.Count + 1 > 16)
+                  {
+                      MessageBox.Show(msg3);
+                      return;
+
+
                   }
 
                   ReadPatronesFromTable();
@@ -427,29 +441,19 @@ namespace BRADERIA
                   configPath = Application.StartupPath + "\\Config";
 
                   // Sorting by ascending pressure puts the appended zero point at index 0 when no
-                  // measured pressure is negative. Graficar relies on that slot.
+                  // measured pressure is below the blank. Graficar relies on that slot.
                   OrdenarPares(Puntos);
                   for (int i = 0; i < Puntos; i++)
                   {
 
                       // The fit works on pressure above the blank. With Blanco 12.0, a reading of
-                      // 40.0 becomes 28.0 and the appended zero point becomes -12.0. LinPoints
-                      // below stores these shifted pressures.
+                      // 40.0 becomes 28.0 and the appended zero point, at the blank, becomes 0.
+                      // LinPoints below stores these shifted pressures.
                       pares.presiones[i] -= classBRADERIA.parametros.Blanco;
                   }
 
 
               
-
-                  // Puntos counts the zero point, so this allows at most 15 selected standards,
-                  // which matches msg3.
-                  if (Puntos > 16)
-                  {
-                      MessageBox.Show(msg3);
-                      return;
-
-
-                  }
                   // The timer enables this button only while two or more rows are selected, so
                   // Puntos is normally at least 3 here. With fewer points the stored coefficients
                   // are kept.
@@ -538,8 +542,8 @@ namespace BRADERIA
            btnLin.Text      = _linealizar;
            classBRADERIA.parametros.Coeff_calibracion  = OldParameters.Coeff_calibracion_A;
            classBRADERIA.parametros.Coeficientes       = OldParameters.Coeficientes; 
-           classBRADERIA.parametros.LinPoints.concs    = OldParameters.LinPoints.concs;
-           classBRADERIA.parametros.LinPoints.presiones = OldParameters.LinPoints.presiones;
+           OldParameters.LinPoints.concs.CopyTo(classBRADERIA.parametros.LinPoints.concs, 0);
+           OldParameters.LinPoints.presiones.CopyTo(classBRADERIA.parametros.LinPoints.presiones, 0);
            classBRADERIA.parametros.LinPoints.n        = OldParameters.LinPoints.n;
         }
 

@@ -1,7 +1,10 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using BRADERIA;
+using Mono.Data.Sqlite;
 using Xunit;
 
 /// <summary>J6 linearisation, J7 recalculation, and the fit they rest on.</summary>
@@ -48,7 +51,10 @@ public class LinealizacionTests
         ResultadosTests.Guardar("LIN-2", 1.0, 80);
         ResultadosTests.Guardar("LIN-3", 1.5, 120);
         ResultadosTests.Guardar("LIN-4", 1.0, 160);
+        string[] muchos = new string[40];
+        for (int i = 0; i < muchos.Length; i++) ResultadosTests.Guardar(muchos[i] = "MAX-" + i, 1.0, 100 + i);
         double[] antes = (double[])classBRADERIA.parametros.Coeficientes.Clone();
+        double[] puntosAntes = (double[])classBRADERIA.parametros.LinPoints.presiones.Clone();
         linFrm f = Abrir();
         DataGridView g = Programa.Campo<DataGridView>(f, "dataGridViewPatrones");
         Button lin = Programa.Campo<Button>(f, "btnLin");
@@ -66,21 +72,45 @@ public class LinealizacionTests
         Programa.Clic(f, "btnLin");
         Assert.Equal("Error de datos en el valor del Patrón", Programa.Mensaje());
 
-        // Two standards and the zero point: the quadratic through the three. Then Descartar: the
-        // old calibration stays.
+        // Two standards and the zero point at a blank of 10 mbar, the value typed with a dot in an
+        // English culture: the quadratic through the three, on pressure above the blank. Then
+        // Descartar: the old calibration and points stay.
         Seleccionar(g, "LIN-1", "LIN-4");
         Programa.Espera(() => lin.Enabled, 5, "Linealizar enabled with two standards");
-        Programa.Ui(() => patron.Text = "2.5");
-        Programa.Clic(f, "btnLin");
-        Programa.Espera(() => lin.Text == "Aplicar", 10, "fitted");
+        Programa.Ui(() =>
+        {
+            patron.Text = "2.5";
+            classBRADERIA.parametros.Blanco = 10;
+            CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Programa.Llamar(f, "btnLin_Click", null, EventArgs.Empty);
+            Thread.CurrentThread.CurrentCulture = cultura;
+            classBRADERIA.parametros.Blanco = 0;
+        });
+        Assert.Equal("Aplicar", lin.Text);
         double[] q = { Programa.Campo<double>(f, "P1"), Programa.Campo<double>(f, "P2"), Programa.Campo<double>(f, "P3"), Programa.Campo<double>(f, "P4") };
         Assert.Equal(0, q[0]);
-        foreach (double[] pc in new[] { new double[] { 0, 0 }, new double[] { 40, 1.25 }, new double[] { 160, 2.5 } })
+        foreach (double[] pc in new[] { new double[] { 0, 0 }, new double[] { 30, 1.25 }, new double[] { 150, 2.5 } })
             Assert.Equal(pc[1], q[1] * pc[0] * pc[0] + q[2] * pc[0] + q[3], 9);
         Programa.Clic(f, "btnCancel");
         Programa.Espera(() => lin.Text == "Linealizar", 10, "discarded");
         Assert.Equal(antes, classBRADERIA.parametros.Coeficientes);
         Assert.Equal(1.0, classBRADERIA.parametros.Coeff_calibracion);
+        Assert.Equal(puntosAntes, classBRADERIA.parametros.LinPoints.presiones);
+
+        // Forty standards are refused with msg3, and the live calibration factor is kept.
+        Seleccionar(g, muchos);
+        Programa.Espera(() => lin.Enabled, 5, "Linealizar enabled with forty standards");
+        Programa.Ui(() => classBRADERIA.parametros.Coeff_calibracion = 1.1);
+        Programa.Clic(f, "btnLin");
+        Assert.Equal("No se puede linearizar con más de 15 patrones ", Programa.Mensaje());
+        Assert.Equal(1.1, classBRADERIA.parametros.Coeff_calibracion);
+        Programa.Ui(() => classBRADERIA.parametros.Coeff_calibracion = 1.0);
+        using (SqliteConnection con = new SqliteConnection("Data Source=Resultados/datos.mdb"))
+        {
+            con.Open();
+            new SqliteCommand("DELETE FROM Results WHERE Id LIKE 'MAX-%'", con).ExecuteNonQuery();
+        }
 
         Seleccionar(g, "LIN-1", "LIN-2", "LIN-3");
         Programa.Espera(() => lin.Enabled, 5, "Linealizar enabled");
