@@ -161,7 +161,7 @@ namespace BRADERIA
                 gridResults.Columns[2].HeaderText = "Weight";
                 gridResults.Columns[3].HeaderText = "Pressure";
                 gridResults.Columns[4].HeaderText = "Temperature";
-                gridResults.Columns[5].HeaderText = "Pureza [%]";
+                gridResults.Columns[5].HeaderText = "Purity [%]";
             }
         }
             private void childDatos_Resize(object sender, EventArgs e)
