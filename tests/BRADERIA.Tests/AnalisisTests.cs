@@ -36,6 +36,17 @@ public class AnalisisTests
         });
     }
 
+    /// <summary>Brings the circuit to 1900 mbar, over the protection limit.</summary>
+    static void SobrePresion()
+    {
+        Programa.Ui(() =>
+        {
+            classBRADERIA.Cmd_buffer[2] = 1900 % 256;
+            classBRADERIA.Cmd_buffer[3] = 1900 >> 8;
+            classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
+        });
+    }
+
     /// <summary>Puts back the application's times, and cancels a run a failed test left going.</summary>
     static void Restaurar(Analisis an)
     {
@@ -142,12 +153,7 @@ public class AnalisisTests
             Assert.False(Programa.Ui(() => start.Enabled));
             Assert.Equal(1, Leer("FIN-1").Rows.Count);
 
-            Programa.Ui(() =>
-            {
-                classBRADERIA.Cmd_buffer[2] = 1900 % 256;
-                classBRADERIA.Cmd_buffer[3] = 1900 >> 8;
-                classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
-            });
+            SobrePresion();
             Assert.Equal("Presión máxima excedida, se ha activado la protección", Programa.Mensaje(30));
             foreach (string t in new[] { "tmrLavaDesague", "tmrDesprSecundaria", "tmrLavado" })
                 Assert.False(Programa.Ui(() => Programa.Campo<Timer>(an, t).Enabled), t);
@@ -187,12 +193,7 @@ public class AnalisisTests
             Muestra("OVER-1", "1,0");
             Programa.Clic(an, "btnStart");
             Programa.Espera(() => classBRADERIA.Analizando, 20, "analysis phase");
-            Programa.Ui(() =>
-            {
-                classBRADERIA.Cmd_buffer[2] = 1900 % 256;
-                classBRADERIA.Cmd_buffer[3] = 1900 >> 8;
-                classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
-            });
+            SobrePresion();
             Assert.Equal("Presión máxima excedida, se ha activado la protección", Programa.Mensaje(30));
         }
         finally { Restaurar(an); }
