@@ -202,14 +202,14 @@ namespace BRADERIA
 
         /// <summary>
         /// End of dosing: soda off. With Sec_dosificacion false, the pump cycle no longer switches
-        /// soda on and the label goes back to the countdown. tmrDelayAgitador sends command 8 after
+        /// soda on and the label goes back to the countdown. tmrDelayAgitador sends AGITADOR_ON after
         /// Tiempo_retardo_agitacion seconds.
         /// </summary>
         private void tmrSosaFF_Tick(object sender, EventArgs e)
         {
             tmrSosaFF.Enabled = false;
             Sec_dosificacion = false;
-            classBRADERIA.Send_Cmd(6);
+            classBRADERIA.Send_Cmd(classBRADERIA.NaOH_OFF);
             tmrDelayAgitador.Enabled = true;
         
             pBar.Visible = false;
@@ -217,8 +217,8 @@ namespace BRADERIA
 
         /// <summary>
         /// End of the analysis phase. Sampling stops, the final filtered pressure and result are
-        /// stored, the record is saved, then depressurisation starts. Saving comes before command
-        /// 22, so the saved values are all taken before depressurising begins.
+        /// stored, the record is saved, then depressurisation starts. Saving comes before
+        /// DESPRESURIZAR, so the saved values are all taken before depressurising begins.
         /// </summary>
         private void tmrAnalisis_Tick(object sender, EventArgs e)
         {
@@ -243,7 +243,7 @@ namespace BRADERIA
             
             InsertRecordInTableResults(); //Almacena Datos en Resultados
             childDatos.Actualizar = true;
-            classBRADERIA.Send_Cmd(22);// Despresurizacion ON
+            classBRADERIA.Send_Cmd(classBRADERIA.DESPRESURIZAR);// Despresurizacion ON
             Despresuriza = true;
             lblT.Text = _despresuriza; 
             pBar.Value = 0;
@@ -298,7 +298,7 @@ namespace BRADERIA
                 InsertRecordInTableResults(); //Almacena Datos en Resultados
                 childDatos.Actualizar = true;
                 P_actual = classBRADERIA.Presiones[0];
-                classBRADERIA.Send_Cmd(22);// Despresurizacion ON
+                classBRADERIA.Send_Cmd(classBRADERIA.DESPRESURIZAR);// Despresurizacion ON
                 Despresuriza = true;
                 lblT.Text = _despresuriza;
                 pBar.Value = 0;
@@ -324,7 +324,7 @@ namespace BRADERIA
             CreateGraph(Graph);
             Counter = 0;
             TomarOffset();
-            classBRADERIA.Send_Cmd(19);
+            classBRADERIA.Send_Cmd(classBRADERIA.WASTE_CLOSE);
             // A short pause between two consecutive device commands; it blocks the UI thread for
             // 20 ms.
             Thread.Sleep(20); 
@@ -338,7 +338,7 @@ namespace BRADERIA
             tmrMuestreo.Enabled = true;
             // Soda on. tmrNaOH_FirstTime switches it off after 4 s and starts the on/off cycle in
             // tmrBombaOFF_Tick.
-            classBRADERIA.Send_Cmd(4); // SodaON
+            classBRADERIA.Send_Cmd(classBRADERIA.NaOH_FF); // SodaON
             tmrSosaFF.Enabled = true;
             tmrNaOH_FirstTime.Enabled = true;
             Sec_dosificacion=true;
@@ -412,7 +412,7 @@ namespace BRADERIA
             //Abre crisol
             if (classBRADERIA.Presiones[0] < 50)
             {
-                classBRADERIA.Send_Cmd(40);
+                classBRADERIA.Send_Cmd(classBRADERIA.ABRIR_CRISOL);
                 btnStart.Enabled = true;
                 classBRADERIA.crisolA_busy = false;
 
@@ -482,7 +482,7 @@ namespace BRADERIA
         private void tmrTrampa_Tick(object sender, EventArgs e)
         {
             tmrTrampa.Enabled = false;
-            classBRADERIA.Send_Cmd(43);
+            classBRADERIA.Send_Cmd(classBRADERIA.CERRAR_TRAMPA);
             Sec_trampa = false;
             tmrPA_dwn.Enabled = true;
             tmrBlanco.Enabled = true;
@@ -492,9 +492,9 @@ namespace BRADERIA
 
             tmrMuestreoB.Enabled = true;
             lblT.Text = "Equilibrando temperaturas";
-            classBRADERIA.Send_Cmd(41);
+            classBRADERIA.Send_Cmd(classBRADERIA.CERRAR_CRISOL);
             Thread.Sleep(20); 
-            classBRADERIA.Send_Cmd(18);// Equilibrado de temperaturas
+            classBRADERIA.Send_Cmd(classBRADERIA.WASTE_OPEN);// Equilibrado de temperaturas
         }
 
       
@@ -517,7 +517,7 @@ namespace BRADERIA
                     Lava = true;
                     lblT.Text = _lava;
                     tmrLavado.Enabled = true;
-                    classBRADERIA.Send_Cmd(15);
+                    classBRADERIA.Send_Cmd(classBRADERIA.LAVAR);
                     pBar.Value = 0;
                     pBar.Maximum = tmrLavado.Interval / 1000;
                     Despresuriza= false ;
@@ -543,7 +543,7 @@ namespace BRADERIA
         private void tmrLavaDesague_Tick(object sender, EventArgs e)
         {
             tmrLavaDesague.Enabled = false;
-            classBRADERIA.Send_Cmd(22);// Despresurizacion ON
+            classBRADERIA.Send_Cmd(classBRADERIA.DESPRESURIZAR);// Despresurizacion ON
             Despresuriza = true;
             lblT.Text = _despresuriza;
             pBar.Value = 0;
@@ -599,7 +599,7 @@ namespace BRADERIA
             //Abre crisol
             if (classBRADERIA.Presiones[0] < 50)
             {
-                classBRADERIA.Send_Cmd(40);
+                classBRADERIA.Send_Cmd(classBRADERIA.ABRIR_CRISOL);
                 btnStart.Enabled = true;
                 classBRADERIA.crisolA_busy = false;
 
@@ -667,12 +667,12 @@ namespace BRADERIA
             tmrWatch.Interval = 100;
             AplicacionActual = classBRADERIA.XML_params.Tables[0].Rows[0][33].ToString();
             this.Text = cabeceraA + AplicacionActual;
-            // Start of the sequence. The trap timer and command 42 begin the chain, and each Tick
+            // Start of the sequence. The trap timer and LLENAR_TRAMPA begin the chain, and each Tick
             // handler passes it on to the next phase.
             classBRADERIA.crisolA_busy = true;
             tmrTrampa.Enabled = true;
             Sec_trampa = true;
-            classBRADERIA.Send_Cmd(42); //Agitador y Ciclo de llenado de trampa
+            classBRADERIA.Send_Cmd(classBRADERIA.LLENAR_TRAMPA); //Agitador y Ciclo de llenado de trampa
             pBar.Value = 0;
             pBar.Maximum = tmrTrampa.Interval / 1000;
             pBar.Visible = true;
@@ -683,7 +683,7 @@ namespace BRADERIA
         /// <summary>
         /// Stops the measuring, dosing and cleaning timers, clears the plot and frees the start
         /// button. Drying, once started, runs on to put back the crucible setpoint. Soda
-        /// off (6) is sent only if dosing was under way; depressurisation (22) is always sent.
+        /// off (NaOH_OFF) is sent only if dosing was under way; DESPRESURIZAR is always sent.
         /// </summary>
         private void Cancelar_analisis(int crisol)
         {
@@ -727,9 +727,9 @@ namespace BRADERIA
                 if (Sec_dosificacion)
                 {
                     Sec_dosificacion = false;
-                    classBRADERIA.Send_Cmd(6);
+                    classBRADERIA.Send_Cmd(classBRADERIA.NaOH_OFF);
                 }
-                classBRADERIA.Send_Cmd(22);
+                classBRADERIA.Send_Cmd(classBRADERIA.DESPRESURIZAR);
                 
                 pBar.Visible = false;
                 lblT.Text = "Análisis cancelado";
@@ -817,7 +817,7 @@ namespace BRADERIA
 
         private void tmrBombaON_Tick(object sender, EventArgs e)
         {
-             classBRADERIA.Send_Cmd(6);//SodaOFF
+             classBRADERIA.Send_Cmd(classBRADERIA.NaOH_OFF);//SodaOFF
              tmrBombaON.Enabled = false;
              tmrBombaOFF.Enabled = true;
         }
@@ -835,17 +835,17 @@ namespace BRADERIA
             Ciclo_sosa++;
             if (Ciclo_sosa <= CICLOS_DOSIFICACION && Sec_dosificacion)
             {
-                classBRADERIA.Send_Cmd(4);//sosaON
+                classBRADERIA.Send_Cmd(classBRADERIA.NaOH_FF);//sosaON
                 tmrBombaON.Enabled = true;
             }
             if (Ciclo_sosa >= CICLOS_DOSIFICACION && Sec_dosificacion) 
             {
-                classBRADERIA.Send_Cmd(4);//SosaON
+                classBRADERIA.Send_Cmd(classBRADERIA.NaOH_FF);//SosaON
             }
         }
 
          /// <summary>
-         /// End of the first depressurisation; drain cleaning starts with command 23.
+         /// End of the first depressurisation; drain cleaning starts with LAVAR_DESAGUE_A.
          /// </summary>
          private void tmrDespresuracion_Tick(object sender, EventArgs e)
         {
@@ -856,7 +856,7 @@ namespace BRADERIA
             Limpia_desague = true;
             lblT.Text = _limpia_desague;
             tmrLavaDesague.Enabled = true;
-            classBRADERIA.Send_Cmd(23);
+            classBRADERIA.Send_Cmd(classBRADERIA.LAVAR_DESAGUE_A);
             pBar.Value = 0;
             pBar.Maximum = tmrLavaDesague.Interval / 1000;
         }
@@ -864,7 +864,7 @@ namespace BRADERIA
          private void tmrNaOH_FirstTime_Tick(object sender, EventArgs e)
         {
          
-            classBRADERIA.Send_Cmd(6);//SodaOFF
+            classBRADERIA.Send_Cmd(classBRADERIA.NaOH_OFF);//SodaOFF
          tmrNaOH_FirstTime.Enabled = false;
          tmrBombaOFF.Enabled = true;
         }
@@ -1020,15 +1020,15 @@ namespace BRADERIA
             short temp = classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_secado, 0);        
             classBRADERIA.Cmd_buffer[2] = (byte)(temp % 256); //Temperatura interior del pistón
             classBRADERIA.Cmd_buffer[3] = (byte)(temp >> 8); //Temperatura interior pistón
-            classBRADERIA.Send_Cmd(20);
+            classBRADERIA.Send_Cmd(classBRADERIA.SECAR);
             pBar.Value = 0;
             pBar.Maximum = tmrSecado.Interval / 1000;
 
         }
 
         /// <summary>
-        /// End of drying, the last phase: the setpoint goes back to Temperatura_crisol with command
-        /// 21.
+        /// End of drying, the last phase: the setpoint goes back to Temperatura_crisol with
+        /// FIN_SECADO.
         /// </summary>
         private void tmrSecado_Tick(object sender, EventArgs e)
         {
@@ -1038,18 +1038,18 @@ namespace BRADERIA
             short temp = classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_crisol, 0);        
             classBRADERIA.Cmd_buffer[2] = (byte)(temp % 256); //Temperatura interior del pistón
             classBRADERIA.Cmd_buffer[3] = (byte)(temp >> 8); //Temperatura interior pistón
-            classBRADERIA.Send_Cmd(21);
+            classBRADERIA.Send_Cmd(classBRADERIA.FIN_SECADO);
             pBar.Value = 0;
             pBar.Visible = false;
         }
 
         /// <summary>
-        /// One-shot: sends command 8 once, Tiempo_retardo_agitacion seconds after dosing ends.
+        /// One-shot: sends AGITADOR_ON once, Tiempo_retardo_agitacion seconds after dosing ends.
         /// </summary>
         private void tmrDelayAgitador_Tick(object sender, EventArgs e)
         {
            tmrDelayAgitador.Enabled=false;
-           classBRADERIA.Send_Cmd(8);
+           classBRADERIA.Send_Cmd(classBRADERIA.AGITADOR_ON);
         }
 
         private void btnAbrir_Click(object sender, EventArgs e)
@@ -1058,7 +1058,7 @@ namespace BRADERIA
             //Abre crisol
             if (classBRADERIA.Presiones[0] < 50)
             {
-                classBRADERIA.Send_Cmd(40);
+                classBRADERIA.Send_Cmd(classBRADERIA.ABRIR_CRISOL);
                 btnStart.Enabled = true;
                 classBRADERIA.crisolA_busy = false;
 

@@ -431,12 +431,12 @@ namespace BRADERIA
 
         private void btnOVO_Click(object sender, EventArgs e)
         {
-            classBRADERIA.Send_Cmd(18);
+            classBRADERIA.Send_Cmd(classBRADERIA.WASTE_OPEN);
         }
 
         private void btnOVC_Click(object sender, EventArgs e)
         {
-            classBRADERIA.Send_Cmd(19);
+            classBRADERIA.Send_Cmd(classBRADERIA.WASTE_CLOSE);
         }
         #endregion
 
@@ -526,9 +526,9 @@ namespace BRADERIA
             Int16 P1 = 1700;
             classBRADERIA.Cmd_buffer[3] = (byte)(P1 >> 8);
             classBRADERIA.Cmd_buffer[2] = (byte)(P1 % 256);
-            // The buffer must be filled before Send_Cmd(14) runs, because bytes 2 and 3 are what
+            // The buffer must be filled before SET_PRESION is sent, because bytes 2 and 3 are what
             // this command carries.
-            classBRADERIA.Send_Cmd(14);
+            classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
             // Only the settling timer starts here. tmrEstabA is started by tmrEstabA_Tick, so the
             // check interval begins after a settling delay of at least 5 s.
             tmrEstabA.Enabled = true;
@@ -539,7 +539,7 @@ namespace BRADERIA
             // After the chosen minutes the pressure is released with the same command that btnOpen
             // sends.
             tmrCheckA.Enabled = false;
-            classBRADERIA.Send_Cmd(18);
+            classBRADERIA.Send_Cmd(classBRADERIA.WASTE_OPEN);
         }
 
         private void tmrEstabA_Tick(object sender, EventArgs e)
@@ -577,7 +577,7 @@ namespace BRADERIA
 
         private void btnOpen_Click(object sender, EventArgs e)
         {
-            classBRADERIA.Send_Cmd(18);
+            classBRADERIA.Send_Cmd(classBRADERIA.WASTE_OPEN);
         }
     }
 }

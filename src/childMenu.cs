@@ -165,13 +165,13 @@ namespace BRADERIA
             if (classBRADERIA.Analizando) return;
             if (classBRADERIA.Stby)
             {
-                // Leaving standby sends the Temperatura_crisol setpoint with command 45. The low
+                // Leaving standby sends the Temperatura_crisol setpoint with SET_NORMAL_MODE. The low
                 // byte goes in Cmd_buffer[2] and the high byte in [3]. For example, 1000 (0x03E8)
                 // gives [2] = 0xE8 and [3] = 0x03.
                 ushort temp = (ushort)classBRADERIA.Setpoint(Convert.ToDouble(classBRADERIA.parametros.Temperatura_crisol), 0);
                 classBRADERIA.Cmd_buffer[3] = (byte)(temp >> 8);
                 classBRADERIA.Cmd_buffer[2] = (byte)(temp % 256);
-                classBRADERIA.Send_Cmd(45);
+                classBRADERIA.Send_Cmd(classBRADERIA.SET_NORMAL_MODE);
                 // Stby is not changed here. The label changes at once, and tmr_Tick sets it again
                 // from Stby within 500 ms.
                 btnStby.BackColor = Color.DarkGreen;
@@ -180,8 +180,8 @@ namespace BRADERIA
             }
             else
             {
-                // Command 44 requests standby and sends no setpoint.
-                classBRADERIA.Send_Cmd(44);
+                // SET_STANDBY_MODE requests standby and sends no setpoint.
+                classBRADERIA.Send_Cmd(classBRADERIA.SET_STANDBY_MODE);
                 btnStby.BackColor = Color.DarkOrange;
                 btnStby.Text = "Standby";
             }

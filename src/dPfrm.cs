@@ -92,7 +92,7 @@ namespace BRADERIA
             Crisol = 0;
             // Cmd_buffer[1] carries the crucible index for every command sent from this form.
             classBRADERIA.Cmd_buffer[1] = Crisol;
-            classBRADERIA.Send_Cmd(50);
+            classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
             // Armed after the 55 ºC setpoint is sent, so the first sample compares against the new
             // target.
@@ -244,7 +244,7 @@ namespace BRADERIA
                         classBRADERIA.Cmd_buffer[3] = (byte)(P_1 >> 8);
                         classBRADERIA.Cmd_buffer[2] = (byte)(P_1 % 256);
 
-                        classBRADERIA.Send_Cmd(14);
+                        classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
 
                     }
                     if ((dP_2))
@@ -257,7 +257,7 @@ namespace BRADERIA
                         classBRADERIA.Cmd_buffer[3] = (byte)(P_2 >> 8);
                         classBRADERIA.Cmd_buffer[2] = (byte)(P_2 % 256);
 
-                        classBRADERIA.Send_Cmd(14);
+                        classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
 
                     }
                     if ((dP_3))
@@ -270,7 +270,7 @@ namespace BRADERIA
                         classBRADERIA.Cmd_buffer[3] = (byte)(P_3 >> 8);
                         classBRADERIA.Cmd_buffer[2] = (byte)(P_3 % 256);
 
-                        classBRADERIA.Send_Cmd(14);
+                        classBRADERIA.Send_Cmd(classBRADERIA.SET_PRESION);
 
                     }
                     tmrStart.Enabled = true;
@@ -340,7 +340,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[3] = (byte)(sp >> 8);
             classBRADERIA.Cmd_buffer[2] = (byte)(sp % 256);
             classBRADERIA.Cmd_buffer[1] = Crisol;
-            classBRADERIA.Send_Cmd(50);
+            classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
             String temp = "";
             temp = Convert.ToString(T_CRISOL_2);
@@ -363,7 +363,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[3] = (byte)(sp >> 8);
             classBRADERIA.Cmd_buffer[2] = (byte)(sp % 256);
             classBRADERIA.Cmd_buffer[1] = Crisol;
-            classBRADERIA.Send_Cmd(50);
+            classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
             String temp = "";
             temp = Convert.ToString(T_CRISOL_3);
@@ -388,7 +388,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[3] = (byte)(sp >> 8);
             classBRADERIA.Cmd_buffer[2] = (byte)(sp % 256);
             classBRADERIA.Cmd_buffer[1] = Crisol;
-            classBRADERIA.Send_Cmd(50);
+            classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
             String temp = "";
             temp = Convert.ToString(T_CRISOL_4);
@@ -417,7 +417,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[3] = (byte)(sp >> 8);
             classBRADERIA.Cmd_buffer[2] = (byte)(sp % 256);
             classBRADERIA.Cmd_buffer[1] = Crisol;
-            classBRADERIA.Send_Cmd(50);
+            classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
             String temp = "";
             temp = Convert.ToString(T_CRISOL_START);
@@ -427,7 +427,7 @@ namespace BRADERIA
             zedGraphControl3.Refresh();
 
             // Sent only for crucible 0.
-            if (Crisol == 0) classBRADERIA.Send_Cmd(18);
+            if (Crisol == 0) classBRADERIA.Send_Cmd(classBRADERIA.WASTE_OPEN);
 
             if (dP_3)
             {
@@ -502,8 +502,8 @@ namespace BRADERIA
         private void tmrBuzzer_Tick(object sender, EventArgs e)
         {
             tmrBuzzer.Enabled = false;
-            if (subir) classBRADERIA.Send_Cmd(35);
-            else classBRADERIA.Send_Cmd(34);
+            if (subir) classBRADERIA.Send_Cmd(classBRADERIA.SUBIR_PISTON);
+            else classBRADERIA.Send_Cmd(classBRADERIA.BAJAR_PISTON);
         }
 
         private void MakeSound()
@@ -516,12 +516,12 @@ namespace BRADERIA
 
         private void btnUp_Click(object sender, EventArgs e)
         {
-            classBRADERIA.Send_Cmd(35);
+            classBRADERIA.Send_Cmd(classBRADERIA.SUBIR_PISTON);
         }
 
         private void btnDwn_Click(object sender, EventArgs e)
         {
-            classBRADERIA.Send_Cmd(34);
+            classBRADERIA.Send_Cmd(classBRADERIA.BAJAR_PISTON);
         }
 
         private void dPfrm_FormClosed(object sender, FormClosedEventArgs e)

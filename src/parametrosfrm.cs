@@ -179,7 +179,7 @@ namespace BRADERIA
                 classBRADERIA.Cmd_buffer[3] = (byte)((SPb) >> 8);
                 classBRADERIA.Cmd_buffer[2] = (byte)((SPb) % 256);
                 // Sent as soon as the row is parsed. A failure in a later row does not undo it.
-                classBRADERIA.Send_Cmd(50);
+                classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
               
 
                 DGCel.RowNumber = 12;
@@ -188,7 +188,7 @@ namespace BRADERIA
                 SPb = (ushort)classBRADERIA.Setpoint(Convert.ToDouble(classBRADERIA.parametros.Temperatura_oven), 1);
                 classBRADERIA.Cmd_buffer[3] = (byte)((SPb) >> 8);
                 classBRADERIA.Cmd_buffer[2] = (byte)((SPb) % 256);
-                classBRADERIA.Send_Cmd(60);
+                classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_OVEN);
 
                 DGCel.RowNumber = 13;
                 // Convert.ToByte throws above 255, so this check only sees 0-255.
@@ -210,7 +210,7 @@ namespace BRADERIA
                 SPb *= 200;
                 classBRADERIA.Cmd_buffer[3] = (byte)((SPb) >> 8);
                 classBRADERIA.Cmd_buffer[2] = (byte)((SPb) % 256);
-                classBRADERIA.Send_Cmd(7);
+                classBRADERIA.Send_Cmd(classBRADERIA.AGITADOR_SETUP);
 
                 DGCel.RowNumber = 14;
                 classBRADERIA.parametros.Coeficientes[0] = Convert.ToDouble(dGrid[DGCel]);
