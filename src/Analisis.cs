@@ -403,14 +403,14 @@ namespace BRADERIA
     
 
         /// <summary>
-        /// Opens the crucible only when no analysis is running and pressure is under 50. The start
+        /// Opens the crucible only when no analysis is running and pressure is under P_SAFE. The start
         /// button is enabled again either way.
         /// </summary>
         private void Graph_DoubleClick(object sender, EventArgs e)
         {
             if (classBRADERIA.Analizando) return;
             //Abre crisol
-            if (classBRADERIA.Presiones[0] < 50)
+            if (classBRADERIA.Presiones[0] < classBRADERIA.P_SAFE)
             {
                 classBRADERIA.Send_Cmd(classBRADERIA.ABRIR_CRISOL);
                 btnStart.Enabled = true;
@@ -501,7 +501,7 @@ namespace BRADERIA
 
    
         /// <summary>
-        /// Check after the second depressurisation. Washing starts only if pressure is at most 100
+        /// Check after the second depressurisation. Washing starts only if pressure is at most P_DESPR
         /// and the piston reports down; otherwise the run is cancelled with a message.
         /// </summary>
         private void tmrDesprSecundaria_Tick(object sender, EventArgs e)
@@ -510,7 +510,7 @@ namespace BRADERIA
            
             Limpia_desague = false;
             P_actual = classBRADERIA.Presiones[0];
-            if (P_actual <= 100)
+            if (P_actual <= classBRADERIA.P_DESPR)
             {
                 if (classBRADERIA.Equipo.piston_dwn)   //Esperando a que se baje el pistón
                 {
@@ -597,7 +597,7 @@ namespace BRADERIA
             // pressurised.
             if (classBRADERIA.Analizando) return;
             //Abre crisol
-            if (classBRADERIA.Presiones[0] < 50)
+            if (classBRADERIA.Presiones[0] < classBRADERIA.P_SAFE)
             {
                 classBRADERIA.Send_Cmd(classBRADERIA.ABRIR_CRISOL);
                 btnStart.Enabled = true;
@@ -786,9 +786,9 @@ namespace BRADERIA
 
             foreach (Control control in this.Controls)
             {
-                control.Location = new Point(control.Location.X * largo / 1280, control.Location.Y * alto / 800);
-                control.Width = control.Width * largo / 1280;
-                control.Height = control.Height * alto / 800;
+                control.Location = new Point(control.Location.X * largo / classBRADERIA.W_DISPLAY, control.Location.Y * alto / classBRADERIA.H_DISPLAY);
+                control.Width = control.Width * largo / classBRADERIA.W_DISPLAY;
+                control.Height = control.Height * alto / classBRADERIA.H_DISPLAY;
             }
             
         }
@@ -1056,7 +1056,7 @@ namespace BRADERIA
         {
             if (classBRADERIA.Analizando) return;
             //Abre crisol
-            if (classBRADERIA.Presiones[0] < 50)
+            if (classBRADERIA.Presiones[0] < classBRADERIA.P_SAFE)
             {
                 classBRADERIA.Send_Cmd(classBRADERIA.ABRIR_CRISOL);
                 btnStart.Enabled = true;

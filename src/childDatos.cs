@@ -136,9 +136,9 @@ namespace BRADERIA
                 // Scales from a 1280x800 layout to the screen at (0,0). On a 1920x1080 screen, a
                 // control at (100,100) moves to (150,135). Multiplying before dividing keeps the
                 // integer result exact up to the final truncation.
-                c.Location = new Point(c.Location.X * w / 1280, c.Location.Y * h / 800);
-                c.Width = c.Width * w / 1280;
-                c.Height = c.Height * h / 800;
+                c.Location = new Point(c.Location.X * w / classBRADERIA.W_DISPLAY, c.Location.Y * h / classBRADERIA.H_DISPLAY);
+                c.Width = c.Width * w / classBRADERIA.W_DISPLAY;
+                c.Height = c.Height * h / classBRADERIA.H_DISPLAY;
             }
             gridResults.Width = this.Width - 50;
             gridResults.Height = this.Height - 50;

@@ -111,9 +111,9 @@ namespace BRADERIA
 
             foreach (Control c in this.Controls)
             {
-                c.Location = new Point(c.Location.X * w / 1280, c.Location.Y * h / 800);
-                c.Width = c.Width * w / 1280;
-                c.Height = c.Height * h / 800;
+                c.Location = new Point(c.Location.X * w / classBRADERIA.W_DISPLAY, c.Location.Y * h / classBRADERIA.H_DISPLAY);
+                c.Width = c.Width * w / classBRADERIA.W_DISPLAY;
+                c.Height = c.Height * h / classBRADERIA.H_DISPLAY;
             }
         }
 

@@ -740,10 +740,8 @@ namespace BRADERIA
                         {
                             tmpFloat = tmpFloat + Buffer_T_A[z];
                         }
-                        // The divisor is the buffer size, written as a literal. It must change
-                        // together with T_CIRC_BUFFER_ZIZE. The result is truncated to a whole
-                        // count.
-                        tmpFloat /= 30.0;//temperatura_A
+                        // The result is truncated to a whole count.
+                        tmpFloat /= T_CIRC_BUFFER_ZIZE;//temperatura_A
 
                         return (int)(tmpFloat);
 
@@ -762,7 +760,7 @@ namespace BRADERIA
                         {
                             tmpFloat = tmpFloat + Buffer_T_Oven[z];
                         }
-                        tmpFloat /= 30.0;//temperatura_C
+                        tmpFloat /= T_CIRC_BUFFER_ZIZE;//temperatura_C
                         return (int)(tmpFloat);
                 }
 

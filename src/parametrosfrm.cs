@@ -171,7 +171,7 @@ namespace BRADERIA
                 DGCel.RowNumber = 11;
                 // Values above 255 throw before the clamp, so only 141-255 get clamped to 140.
                 classBRADERIA.parametros.Temperatura_crisol = Convert.ToByte(dGrid[DGCel]);
-                if (classBRADERIA.parametros.Temperatura_crisol > 140) classBRADERIA.parametros.Temperatura_crisol = 140;
+                if (classBRADERIA.parametros.Temperatura_crisol > classBRADERIA.MAX_CRISOL_TEMP) classBRADERIA.parametros.Temperatura_crisol = classBRADERIA.MAX_CRISOL_TEMP;
                 classBRADERIA.XML_params.Tables[0].Rows[0][13] = classBRADERIA.parametros.Temperatura_crisol;
                 SPb = (ushort)classBRADERIA.Setpoint(Convert.ToDouble(classBRADERIA.parametros.Temperatura_crisol), 0);
                 // High byte into [3] and low byte into [2]. For example, 20000 (0x4E20) gives
