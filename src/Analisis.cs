@@ -120,8 +120,8 @@ namespace BRADERIA
             panel_mobil.Left = Graph.Left + Graph.Width - (panel_mobil.Width + 4);
             panel_mobil.Top = Graph.Top + 4;
 
-            tlpAnaA.BackColor = (Color)classBRADERIA.color;
-            tlpAnaB.BackColor = (Color)classBRADERIA.color;
+            tlpAnaA.BackColor = classBRADERIA.color;
+            tlpAnaB.BackColor = classBRADERIA.color;
 
             panel_mobil.BringToFront();
         }
@@ -171,7 +171,7 @@ namespace BRADERIA
             // Remaining seconds are the total seconds minus the time sampled so far. With
             // Tiempo_analisis = 10, Periodo = 250 and Counter = 400: 600 − 100 = 500 s, shown as
             // 08 : 20.
-            Segundos = classBRADERIA.parametros.Tiempo_analisis * 60 - (Counter * (int)classBRADERIA.Periodo/1000);
+            Segundos = classBRADERIA.parametros.Tiempo_analisis * 60 - (Counter * classBRADERIA.Periodo/1000);
             Minutos = Segundos / 60;
             Segundos %= 60;
             if (!Sec_dosificacion) lblT.Text = _trestante + String.Format("{0:00}", Minutos) + " : " + String.Format("{0:00}", Segundos);
@@ -250,7 +250,7 @@ namespace BRADERIA
             pBar.Visible = true;
             // Progress bar maxima are in seconds because tmrSeg adds one step per second; a 6000
             // ms interval gives a maximum of 6.
-            pBar.Maximum = (int)tmrDespresuracion.Interval / 1000;
+            pBar.Maximum = tmrDespresuracion.Interval / 1000;
             tmrDespresuracion.Enabled = true;
         }
         private void TiempoRestante()
@@ -332,7 +332,7 @@ namespace BRADERIA
             pBar.Value = 0;
             // Tiempo_dosif_Reactivo is in seconds, the same value that sets tmrSosaFF, so the bar
             // fills when dosing ends.
-            pBar.Maximum = (int)classBRADERIA.parametros.Tiempo_dosif_Reactivo;
+            pBar.Maximum = classBRADERIA.parametros.Tiempo_dosif_Reactivo;
             pBar.Visible = true;
             tmrAnalisis.Enabled = true;
             tmrMuestreo.Enabled = true;
@@ -488,7 +488,7 @@ namespace BRADERIA
             tmrBlanco.Enabled = true;
             Sec_blanco = true;
             pBar.Value = 0;
-            pBar.Maximum =(int)tmrBlanco.Interval / 1000;
+            pBar.Maximum = tmrBlanco.Interval / 1000;
 
             tmrMuestreoB.Enabled = true;
             lblT.Text = "Equilibrando temperaturas";
@@ -548,7 +548,7 @@ namespace BRADERIA
             lblT.Text = _despresuriza;
             pBar.Value = 0;
             pBar.Visible = true;
-            pBar.Maximum = (int)tmrDesprSecundaria.Interval / 1000;
+            pBar.Maximum = tmrDesprSecundaria.Interval / 1000;
             tmrDesprSecundaria.Enabled = true;
             Limpia_desague = false;
 
@@ -622,7 +622,7 @@ namespace BRADERIA
             classBRADERIA.Analisis.P[0] = P_actual;
             lblT.Text = _offset;
             pBar.Value = 0;
-            pBar.Maximum =(int)tmrOffset.Interval/1000;
+            pBar.Maximum = tmrOffset.Interval/1000;
             
            
         }
@@ -647,23 +647,23 @@ namespace BRADERIA
             // Parameter times are in seconds, except Tiempo_analisis, which is in minutes: 10
             // gives 600000 ms. All intervals are set here before any timer is enabled. A
             // Timer.Interval below 1 throws, so a zero parameter stops the start at this point.
-            tmrTrampa.Interval = (int)classBRADERIA.parametros.Tiempo_llenado_trampa * 1000;
-            tmrAnalisis.Interval = (int)classBRADERIA.parametros.Tiempo_analisis * 60 * 1000;
-            tmrSosaFF.Interval = (int)classBRADERIA.parametros.Tiempo_dosif_Reactivo * 1000;
-            tmrMuestreo.Interval = (int)classBRADERIA.Periodo;
-            tmrMuestreoB.Interval = (int)classBRADERIA.Periodo;
+            tmrTrampa.Interval = classBRADERIA.parametros.Tiempo_llenado_trampa * 1000;
+            tmrAnalisis.Interval = classBRADERIA.parametros.Tiempo_analisis * 60 * 1000;
+            tmrSosaFF.Interval = classBRADERIA.parametros.Tiempo_dosif_Reactivo * 1000;
+            tmrMuestreo.Interval = classBRADERIA.Periodo;
+            tmrMuestreoB.Interval = classBRADERIA.Periodo;
             tmrLavaDesague.Interval = 10000;
-            tmrBlanco.Interval = (int)classBRADERIA.parametros.Tiempo_blanco * 1000;
+            tmrBlanco.Interval = classBRADERIA.parametros.Tiempo_blanco * 1000;
             
-            tmrDelayAgitador.Interval =(int) classBRADERIA.parametros.Tiempo_retardo_agitacion * 1000;
-            tmrDespresuracion.Interval =(int) classBRADERIA.parametros.Tiempo_despresurizacion * 1000;
-            tmrLavado.Interval = (int)classBRADERIA.parametros.Tiempo_lavado * 1000;
-            tmrSecado.Interval = (int)classBRADERIA.parametros.Tiempo_secado * 1000;
-            tmrBombaOFF.Interval = (int)3000;
-            tmrBombaON.Interval = (int)2000;
-            tmrDesprSecundaria.Interval = (int)classBRADERIA.parametros.Tiempo_despresurizacion * 1000;
+            tmrDelayAgitador.Interval = classBRADERIA.parametros.Tiempo_retardo_agitacion * 1000;
+            tmrDespresuracion.Interval = classBRADERIA.parametros.Tiempo_despresurizacion * 1000;
+            tmrLavado.Interval = classBRADERIA.parametros.Tiempo_lavado * 1000;
+            tmrSecado.Interval = classBRADERIA.parametros.Tiempo_secado * 1000;
+            tmrBombaOFF.Interval = 3000;
+            tmrBombaON.Interval = 2000;
+            tmrDesprSecundaria.Interval = classBRADERIA.parametros.Tiempo_despresurizacion * 1000;
             tmrNaOH_FirstTime.Interval = 4000;
-            tmrOffset.Interval = (int)3000;
+            tmrOffset.Interval = 3000;
             tmrWatch.Interval = 100;
             AplicacionActual = classBRADERIA.XML_params.Tables[0].Rows[0][33].ToString();
             this.Text = cabeceraA + AplicacionActual;

@@ -202,7 +202,7 @@ namespace BRADERIA
                             }
                             else
                             {
-                                weight = (weight * 10) + ((byte)_text[i] - (byte)'0');
+                                weight = (weight * 10) + (_text[i] - '0');
                             }
                             break;
                     }

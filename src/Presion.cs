@@ -383,7 +383,7 @@ namespace BRADERIA
                  ZedGraph.SymbolType.None // Tipo de simbolo de las marcas de Datos
                  );
             Curve1.Symbol.Size = 2.0F;
-            ((ZedGraph.Symbol)(Curve1.Symbol)).Fill = new ZedGraph.Fill(System.Drawing.Color.Green);
+            Curve1.Symbol.Fill = new ZedGraph.Fill(System.Drawing.Color.Green);
 
             myPane.XAxis.MajorGrid.IsVisible = true;
             myPane.YAxis.MinorGrid.IsVisible = true;

@@ -168,7 +168,7 @@ namespace BRADERIA
                 // Leaving standby sends the Temperatura_crisol setpoint with SET_NORMAL_MODE. The low
                 // byte goes in Cmd_buffer[2] and the high byte in [3]. For example, 1000 (0x03E8)
                 // gives [2] = 0xE8 and [3] = 0x03.
-                ushort temp = (ushort)classBRADERIA.Setpoint(Convert.ToDouble(classBRADERIA.parametros.Temperatura_crisol), 0);
+                ushort temp = (ushort)classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_crisol, 0);
                 classBRADERIA.Cmd_buffer[3] = (byte)(temp >> 8);
                 classBRADERIA.Cmd_buffer[2] = (byte)(temp % 256);
                 classBRADERIA.Send_Cmd(classBRADERIA.SET_NORMAL_MODE);

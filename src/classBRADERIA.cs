@@ -483,11 +483,11 @@ namespace BRADERIA
             // The oven uses curve 1 (Tmax 2200) and the crucible uses curve 0. Each setpoint is
             // sent as ADC counts, low byte first as in the other setpoint commands, after the
             // command in byte 1: the oven in bytes 2-3 and the crucible in bytes 4-5.
-            short ot = Setpoint(Convert.ToDouble(parametros.Temperatura_oven), 1);
+            short ot = Setpoint(parametros.Temperatura_oven, 1);
                 Cmd_buffer[3] = (Byte)(ot >> 8);
                 Cmd_buffer[2] = (Byte)(ot % 256);
 
-            short ct = Setpoint(Convert.ToDouble(parametros.Temperatura_crisol), 0);
+            short ct = Setpoint(parametros.Temperatura_crisol, 0);
                 Cmd_buffer[5] = (Byte)(ct >> 8);
                 Cmd_buffer[4] = (Byte)(ct % 256);
                            
@@ -698,7 +698,7 @@ namespace BRADERIA
                         {
                             BufferCircularA[z] = BufferCircularA[z + 1];
                         }
-                        BufferCircularA[achtung - 1] = (double)(v);
+                        BufferCircularA[achtung - 1] = v;
                         tmpFloat = 0.0;
                         for (z = 0; z < achtung; z++)
                         {
@@ -734,7 +734,7 @@ namespace BRADERIA
                         }
                         // Each sample is shifted down by one slot, and the newest goes in the top
                         // slot. Each call costs 30 moves.
-                        Buffer_T_A[T_CIRC_BUFFER_ZIZE - 1] = (int)(v);
+                        Buffer_T_A[T_CIRC_BUFFER_ZIZE - 1] = v;
                         tmpFloat = 0;
                         for (z = 0; z < T_CIRC_BUFFER_ZIZE; z++)
                         {
@@ -754,7 +754,7 @@ namespace BRADERIA
                         {
                             Buffer_T_Oven[z] = Buffer_T_Oven[z + 1];
                         }
-                        Buffer_T_Oven[T_CIRC_BUFFER_ZIZE - 1] = (int)(v);
+                        Buffer_T_Oven[T_CIRC_BUFFER_ZIZE - 1] = v;
                         tmpFloat = 0;
                         for (z = 0; z < T_CIRC_BUFFER_ZIZE; z++)
                         {
@@ -768,8 +768,8 @@ namespace BRADERIA
             }
       
 		//Convierte a unidades de presion, P rango de voltaje maximo, ref rango de voltaje de ref
-        public static double VoltiosP(double binary){return ((double)(binary) * ADC_REF / 2048);}
-        public static double VoltiosP(short binary){return ((double)(binary) * ADC_REF / 2048);}
+        public static double VoltiosP(double binary){return (binary * ADC_REF / 2048);}
+        public static double VoltiosP(short binary){return (binary * ADC_REF / 2048);}
 
 #region Ventana de calibración de Lineas de presion
 		public static double interpolaP(double v,int crisol)
@@ -836,7 +836,7 @@ namespace BRADERIA
 
         private static double VoltiosT(double binary)
         {
-            return((double)(binary)* ADC_REF / 2048);
+            return(binary * ADC_REF / 2048);
 
         }
 

@@ -11,7 +11,7 @@ namespace BRADERIA
 
         [DllImport("Kernel32.dll", SetLastError = false)]
         static extern void Beep(uint f, uint tiempo);
-        const uint SOUND_BEEP = (uint)4294967295;
+        const uint SOUND_BEEP = 4294967295;
 
         PointPairList Temperatura;
         PointPairList SetPoint;
@@ -98,9 +98,7 @@ namespace BRADERIA
             // target.
             dT_start = true;
 
-            String temp ;
-            temp = Convert.ToString(T_CRISOL_START);
-            txtStatus.Text = "Estableciendo la temperatura de Inicio T = " + temp + " ºC";
+            txtStatus.Text = "Estableciendo la temperatura de Inicio T = " + Convert.ToString(T_CRISOL_START) + " ºC";
             tmrMuestreo.Enabled = true;
             subir = false;
             MakeSound();
@@ -234,9 +232,7 @@ namespace BRADERIA
                     // three blocks sends a pressure.
                     if ((dP_1))
                     {
-                        String temp = "";
-                        temp = Convert.ToString(T_CRISOL_START);
-                        txtStatus.Text = "Presión I y Esperando por estabilización T = " + temp + " ºC";
+                        txtStatus.Text = "Presión I y Esperando por estabilización T = " + Convert.ToString(T_CRISOL_START) + " ºC";
                 
                         classBRADERIA.Cmd_buffer[1] = Crisol;
                         // High byte goes to [3] and low byte to [2]. For P_3 = 1300, [3] = 5 and
@@ -249,9 +245,7 @@ namespace BRADERIA
                     }
                     if ((dP_2))
                     {
-                        String temp = "";
-                        temp = Convert.ToString(T_CRISOL_START);
-                        txtStatus.Text = "Presión II y Esperando por estabilización T = " + temp + " ºC";                        
+                        txtStatus.Text = "Presión II y Esperando por estabilización T = " + Convert.ToString(T_CRISOL_START) + " ºC";                        
 
                         classBRADERIA.Cmd_buffer[1] = Crisol;
                         classBRADERIA.Cmd_buffer[3] = (byte)(P_2 >> 8);
@@ -262,9 +256,7 @@ namespace BRADERIA
                     }
                     if ((dP_3))
                     {
-                        String temp = "";
-                        temp = Convert.ToString(T_CRISOL_START);
-                        txtStatus.Text = "Presión III y Esperando por estabilización T = " + temp + " ºC";                        
+                        txtStatus.Text = "Presión III y Esperando por estabilización T = " + Convert.ToString(T_CRISOL_START) + " ºC";                        
 
                         classBRADERIA.Cmd_buffer[1] = Crisol;
                         classBRADERIA.Cmd_buffer[3] = (byte)(P_3 >> 8);
@@ -282,11 +274,9 @@ namespace BRADERIA
             {
                 if (Math.Abs(classBRADERIA.Temperaturas[Crisol] - T_CRISOL_2) < dT)
                 {
-                    String temp = "";
-                    temp = Convert.ToString(T_CRISOL_2);
 
                     dT2 = false;
-                    txtStatus.Text = "Estabilizando temperatura a  T = " + temp + " ºC";
+                    txtStatus.Text = "Estabilizando temperatura a  T = " + Convert.ToString(T_CRISOL_2) + " ºC";
                     tmrT2.Enabled = true;
                 }
             }
@@ -295,11 +285,9 @@ namespace BRADERIA
             {
                 if (Math.Abs(classBRADERIA.Temperaturas[Crisol] - T_CRISOL_3) < dT)
                 {
-                    String temp = "";
-                    temp = Convert.ToString(T_CRISOL_3);
 
                     dT3 = false;
-                    txtStatus.Text = "Estabilizando temperatura a T = " + temp + " ºC";
+                    txtStatus.Text = "Estabilizando temperatura a T = " + Convert.ToString(T_CRISOL_3) + " ºC";
                     tmrT3.Enabled = true;
                 }
             }
@@ -308,11 +296,9 @@ namespace BRADERIA
             {
                 if (Math.Abs(classBRADERIA.Temperaturas[Crisol] - T_CRISOL_4) < dT)
                 {
-                    String temp = "";
-                    temp = Convert.ToString(T_CRISOL_4);
 
                     dT4 = false;
-                    txtStatus.Text = "Estabilizando temperatura a T = " + temp + " ºC";
+                    txtStatus.Text = "Estabilizando temperatura a T = " + Convert.ToString(T_CRISOL_4) + " ºC";
                     tmrT4.Enabled = true ;
                 } 
             }
@@ -342,9 +328,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[1] = Crisol;
             classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
-            String temp = "";
-            temp = Convert.ToString(T_CRISOL_2);
-            txtStatus.Text = "Subiendo la temperatura del Crisol T = " + temp + " ºC";
+            txtStatus.Text = "Subiendo la temperatura del Crisol T = " + Convert.ToString(T_CRISOL_2) + " ºC";
 
             dT2 = true;
         }
@@ -365,9 +349,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[1] = Crisol;
             classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
-            String temp = "";
-            temp = Convert.ToString(T_CRISOL_3);
-            txtStatus.Text = "Subiendo la temperatura del Crisol T = " + temp + " ºC";
+            txtStatus.Text = "Subiendo la temperatura del Crisol T = " + Convert.ToString(T_CRISOL_3) + " ºC";
 
             dT3 = true;
 
@@ -390,9 +372,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[1] = Crisol;
             classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
-            String temp = "";
-            temp = Convert.ToString(T_CRISOL_4);
-            txtStatus.Text = "Subiendo la temperatura del Crisol T = " + temp + " ºC";
+            txtStatus.Text = "Subiendo la temperatura del Crisol T = " + Convert.ToString(T_CRISOL_4) + " ºC";
 
             dT4 = true;
 
@@ -419,8 +399,7 @@ namespace BRADERIA
             classBRADERIA.Cmd_buffer[1] = Crisol;
             classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_A);
 
-            String temp = "";
-            temp = Convert.ToString(T_CRISOL_START);
+            String temp = Convert.ToString(T_CRISOL_START);
             txtStatus.Text = "Bajando la temperatura del Crisol T = " + temp + " ºC";
 
             zedGraphControl3.AxisChange();

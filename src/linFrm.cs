@@ -111,18 +111,13 @@ namespace BRADERIA
           dGridCoefs.Columns[1].Width = 280;
           dGridCoefs.Font       = new System.Drawing.Font(dGridCoefs.Font, FontStyle.Bold);
 
-          DataGridViewRow dtgr0 = new DataGridViewRow();
-          DataGridViewRow dtgr1 = new DataGridViewRow();
-          DataGridViewRow dtgr2 = new DataGridViewRow();
-          DataGridViewRow dtgr3 = new DataGridViewRow();
-          DataGridViewRow dtgr4 = new DataGridViewRow();
 
           // Exactly four rows, one per coefficient. AllowUserToAddRows is off, so dGridCoef_Update
           // can index rows 0–3.
-          dGridCoefs.Rows.Add(dtgr0);
-          dGridCoefs.Rows.Add(dtgr1);
-          dGridCoefs.Rows.Add(dtgr2);
-          dGridCoefs.Rows.Add(dtgr3);
+          dGridCoefs.Rows.Add(new DataGridViewRow());
+          dGridCoefs.Rows.Add(new DataGridViewRow());
+          dGridCoefs.Rows.Add(new DataGridViewRow());
+          dGridCoefs.Rows.Add(new DataGridViewRow());
           dGridCoefs.Rows[0].Cells[0].Value = "P3";
           dGridCoefs.Rows[1].Cells[0].Value = "P2";
           dGridCoefs.Rows[2].Cells[0].Value = "P1";
@@ -280,8 +275,6 @@ namespace BRADERIA
             DateTime hoy = DateTime.Today;
             hoy = hoy - dosMeses;
             hoy = DateTime.Parse(hoy.ToString());
-            DateTime dosHorasAntes = DateTime.Today;
-            dosHorasAntes = DateTime.Parse(dosHorasAntes.ToString());
             // The relative Data Source is resolved against the process working directory, not the
             // application folder.
             string oledbConn = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=Resultados\datos.mdb;Persist Security Info=True";

@@ -173,7 +173,7 @@ namespace BRADERIA
                 classBRADERIA.parametros.Temperatura_crisol = Convert.ToByte(dGrid[DGCel]);
                 if (classBRADERIA.parametros.Temperatura_crisol > classBRADERIA.MAX_CRISOL_TEMP) classBRADERIA.parametros.Temperatura_crisol = classBRADERIA.MAX_CRISOL_TEMP;
                 classBRADERIA.XML_params.Tables[0].Rows[0][13] = classBRADERIA.parametros.Temperatura_crisol;
-                SPb = (ushort)classBRADERIA.Setpoint(Convert.ToDouble(classBRADERIA.parametros.Temperatura_crisol), 0);
+                SPb = (ushort)classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_crisol, 0);
                 // High byte into [3] and low byte into [2]. For example, 20000 (0x4E20) gives
                 // [3]=0x4E and [2]=0x20.
                 classBRADERIA.Cmd_buffer[3] = (byte)((SPb) >> 8);
@@ -185,7 +185,7 @@ namespace BRADERIA
                 DGCel.RowNumber = 12;
                 classBRADERIA.parametros.Temperatura_oven = Convert.ToByte(dGrid[DGCel]);
                 classBRADERIA.XML_params.Tables[0].Rows[0][14] = classBRADERIA.parametros.Temperatura_oven;
-                SPb = (ushort)classBRADERIA.Setpoint(Convert.ToDouble(classBRADERIA.parametros.Temperatura_oven), 1);
+                SPb = (ushort)classBRADERIA.Setpoint(classBRADERIA.parametros.Temperatura_oven, 1);
                 classBRADERIA.Cmd_buffer[3] = (byte)((SPb) >> 8);
                 classBRADERIA.Cmd_buffer[2] = (byte)((SPb) % 256);
                 classBRADERIA.Send_Cmd(classBRADERIA.TEMP_SETUP_OVEN);
@@ -410,8 +410,7 @@ private void comboApp_SelectedIndexChanged(object sender, EventArgs e)
                 classBRADERIA.XML_params.Tables[0].Rows[0][34] = "English";
             }
             // The file name is the application's name, column 33 of the loaded set.
-            string ss = Convert.ToString(classBRADERIA.XML_params.Tables[0].Rows[0][33]);
-            classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\" + ss + ".xml");
+            classBRADERIA.Save_Applications_to_disk(ApplDirPath + @"\" + Convert.ToString(classBRADERIA.XML_params.Tables[0].Rows[0][33]) + ".xml");
             classBRADERIA.Read_params_from_disk(ApplDirPath);
             dGrid.DataSource = classBRADERIA.ApplicationParameters;
             dGrid.Refresh();
