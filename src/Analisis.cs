@@ -24,9 +24,9 @@ namespace BRADERIA
     {
         MainContainer mc;
         /// <summary>
-        /// Used only as the vertical gap, in pixels, between the graph and the buttons in SetSize.
+        /// Vertical gap, in pixels, between the graph and the buttons in SetSize.
         /// </summary>
-        const int DELAY=10;
+        const int SEPARACION=10;
         /// <summary>
         /// Minutes after which a run can be finished and saved instead of cancelled.
         /// </summary>
@@ -130,8 +130,8 @@ namespace BRADERIA
         {    
             Graph.Location = new Point(5, 5);
             Graph.Size = new Size((ClientRectangle.Width - 5), (ClientRectangle.Height - 60));
-            btnStart.Location = new Point(5, Graph.Height+DELAY);
-            btnFin.Location = new Point(Graph.Width- btnFin.Width, Graph.Height + DELAY);
+            btnStart.Location = new Point(5, Graph.Height+SEPARACION);
+            btnFin.Location = new Point(Graph.Width- btnFin.Width, Graph.Height + SEPARACION);
         }    
 
         private void CreateGraph(ZedGraphControl zg1)
@@ -349,44 +349,44 @@ namespace BRADERIA
         {
             //Almacena datos en la tabla Results
             
-            string presiones2;
+            string presiones;
             // The samples are stored as one string: the count, then each corrected pressure, each
             // followed by "*". Three samples 1.2, 1.5 and 1.7 give "3*1.2*1.5*1.7*".
             // Convert.ToString uses the current culture, so the decimal separator follows the
             // machine's regional settings. muestreos must be set before this runs.
-            presiones2 = Convert.ToString(classBRADERIA.Analisis.data_points[0].muestreos) + "*";
+            presiones = Convert.ToString(classBRADERIA.Analisis.data_points[0].muestreos) + "*";
             for (int i = 0; i < classBRADERIA.Analisis.data_points[0].muestreos; i++)
             {
-               presiones2= presiones2 + Convert.ToString(classBRADERIA.Analisis.data_points[0].Presiones[i])+"*";
+               presiones= presiones + Convert.ToString(classBRADERIA.Analisis.data_points[0].Presiones[i])+"*";
             } 
             //Creando el Path del archivo
-            string path1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=Resultados\\datos.mdb;Persist Security Info=True";
-            string input_b1 = "Insert Into Results ( Id, Fecha, Peso, Presion, Temperatura, Resultado, Presiones, Litraje, Unidad) Values(?, ?, ?, ?, ?, ?, ?, ?, ?)";
+            string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=Resultados\\datos.mdb;Persist Security Info=True";
+            string insertString = "Insert Into Results ( Id, Fecha, Peso, Presion, Temperatura, Resultado, Presiones, Litraje, Unidad) Values(?, ?, ?, ?, ?, ?, ?, ?, ?)";
                             
             //Crear la conexión
-            OleDbConnection aConnection1 = new OleDbConnection(path1);
+            OleDbConnection aConnection = new OleDbConnection(connectionString);
 
             //Crear el comando a ejecutar
-            OleDbCommand aCommand1 = new OleDbCommand(input_b1, aConnection1);
-            aCommand1.CommandType = CommandType.Text;
+            OleDbCommand aCommand = new OleDbCommand(insertString, aConnection);
+            aCommand.CommandType = CommandType.Text;
 
             // OleDb binds "?" placeholders by position, not by name, so these AddWithValue calls
             // must stay in the same order as the column list in the INSERT.
-            aCommand1.Parameters.AddWithValue("Id", classBRADERIA.Analisis.MuestraId[0]);
-            aCommand1.Parameters.AddWithValue("Fecha", DateTime.Now);
-            aCommand1.Parameters.AddWithValue("Peso", classBRADERIA.Analisis.Peso[0]);
-            aCommand1.Parameters.AddWithValue("Presion", classBRADERIA.Analisis.P[0]);
-            aCommand1.Parameters.AddWithValue("Temperatura", classBRADERIA.Analisis.Temperatura[0]);
-            aCommand1.Parameters.AddWithValue("Resultado", classBRADERIA.Analisis.Resultado[0]);
-            aCommand1.Parameters.AddWithValue("Presiones", presiones2);
-            aCommand1.Parameters.AddWithValue("Litraje", classBRADERIA.Analisis.Litraje[0]);
-            aCommand1.Parameters.AddWithValue("Unidad", classBRADERIA.parametros.unidad_medida);
+            aCommand.Parameters.AddWithValue("Id", classBRADERIA.Analisis.MuestraId[0]);
+            aCommand.Parameters.AddWithValue("Fecha", DateTime.Now);
+            aCommand.Parameters.AddWithValue("Peso", classBRADERIA.Analisis.Peso[0]);
+            aCommand.Parameters.AddWithValue("Presion", classBRADERIA.Analisis.P[0]);
+            aCommand.Parameters.AddWithValue("Temperatura", classBRADERIA.Analisis.Temperatura[0]);
+            aCommand.Parameters.AddWithValue("Resultado", classBRADERIA.Analisis.Resultado[0]);
+            aCommand.Parameters.AddWithValue("Presiones", presiones);
+            aCommand.Parameters.AddWithValue("Litraje", classBRADERIA.Analisis.Litraje[0]);
+            aCommand.Parameters.AddWithValue("Unidad", classBRADERIA.parametros.unidad_medida);
 
             //Ejecutar los cambios
             try
             {
-                aConnection1.Open();
-                aCommand1.ExecuteNonQuery();
+                aConnection.Open();
+                aCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
@@ -395,7 +395,7 @@ namespace BRADERIA
             finally
             {
                 //Cerrar la conexión
-                aConnection1.Close();
+                aConnection.Close();
             }
             }
 
@@ -889,7 +889,7 @@ namespace BRADERIA
          
          }
 
-         private void panel1_MouseDown(object sender, MouseEventArgs e)
+         private void panel_mobil_MouseDown(object sender, MouseEventArgs e)
          {
              if (e.Button == MouseButtons.Left)
              {
@@ -902,13 +902,13 @@ namespace BRADERIA
          /// under the cursor. Grabbed at (10, 5) and moved to (30, 25) inside the panel, the panel
          /// shifts by (20, 20).
          /// </summary>
-         private void panel1_MouseMove(object sender, MouseEventArgs e)
+         private void panel_mobil_MouseMove(object sender, MouseEventArgs e)
          {
              if (mouseDown)
 
                  panel_mobil.Location = PointToClient(panel_mobil.PointToScreen(new Point(e.X - mousePos.X, e.Y - mousePos.Y)));
          }
-         private void panel1_MouseUp(object sender, MouseEventArgs e)
+         private void panel_mobil_MouseUp(object sender, MouseEventArgs e)
          {
              if (mouseDown)
                  mouseDown = false;
@@ -1275,9 +1275,9 @@ namespace BRADERIA
             this.panel_mobil.Name = "panel_mobil";
             this.panel_mobil.Size = new Size(141, 100);
             this.panel_mobil.TabIndex = 39;
-            this.panel_mobil.MouseDown += new MouseEventHandler(this.panel1_MouseDown);
-            this.panel_mobil.MouseMove += new MouseEventHandler(this.panel1_MouseMove);
-            this.panel_mobil.MouseUp += new MouseEventHandler(this.panel1_MouseUp);
+            this.panel_mobil.MouseDown += new MouseEventHandler(this.panel_mobil_MouseDown);
+            this.panel_mobil.MouseMove += new MouseEventHandler(this.panel_mobil_MouseMove);
+            this.panel_mobil.MouseUp += new MouseEventHandler(this.panel_mobil_MouseUp);
             // 
             // lblPeso
             // 

@@ -18,7 +18,7 @@ namespace BRADERIA
     {
         #region Variables Locales
         #region constantes
-        private const int DELAY = 10;
+        private const int SEPARACION = 10;
         #endregion Constantes
 
         private ZedGraph.ZedGraphControl Graph;
@@ -66,7 +66,7 @@ namespace BRADERIA
             list = new ArrayList();
         }
 
-        #region struct btoen
+        #region struct Tabla
 
         private struct Tabla
         {
@@ -352,13 +352,13 @@ namespace BRADERIA
         {
             Graph.Location = new Point(5, 5);
             // The graph leaves 200 px on the right for panel2 and 180 px at the bottom for panel1,
-            // and both panels are placed DELAY px away from it.
+            // and both panels are placed SEPARACION px away from it.
             Graph.Size = new System.Drawing.Size(this.ClientRectangle.Width - 200, this.ClientRectangle.Height - 180);
 
-            panel1.Location = new Point(5, (Graph.Height + DELAY));
+            panel1.Location = new Point(5, (Graph.Height + SEPARACION));
             panel1.Width = Graph.Width;
 
-            panel2.Location = new Point(Graph.Width + DELAY, 5);
+            panel2.Location = new Point(Graph.Width + SEPARACION, 5);
             panel2.Height = Graph.Height + 5 + panel1.Height;
         }
 

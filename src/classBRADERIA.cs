@@ -87,7 +87,7 @@ namespace BRADERIA
         /// <summary>
         /// The temperature buffers use all 30 slots, while the pressure average uses only 10.
         /// </summary>
-        private const int T_CIRC_BUFFER_ZIZE = 30;//define el tamaño de los buffer circulares para promedios
+        private const int T_CIRC_BUFFER_SIZE = 30;//define el tamaño de los buffer circulares para promedios
 
         public const double ADC_REF = 2.048;
 
@@ -293,8 +293,8 @@ namespace BRADERIA
             Temperaturas    = new double[5];
             Setpoints       = new double[3];
             Presiones       = new double[2];
-            Buffer_T_Oven   = new double[T_CIRC_BUFFER_ZIZE];
-            Buffer_T_A      = new double[T_CIRC_BUFFER_ZIZE];
+            Buffer_T_Oven   = new double[T_CIRC_BUFFER_SIZE];
+            Buffer_T_A      = new double[T_CIRC_BUFFER_SIZE];
             Analisis.MuestraId  = new string[2];
             Analisis.Peso       = new double[2];
             Analisis.P          = new double[2];
@@ -310,7 +310,7 @@ namespace BRADERIA
             Analisis.data_points[0].Presiones = new double[10000];
             Analisis.data_points[1].Presiones = new double[10000];
 
-            BufferCircularA    = new double[T_CIRC_BUFFER_ZIZE];
+            BufferCircularA    = new double[T_CIRC_BUFFER_SIZE];
             tmr_muestreo = new System.Timers.Timer();
             tmr_muestreo.Elapsed += new System.Timers.ElapsedEventHandler(tmr_muestreo_Elapsed);
 
@@ -689,24 +689,24 @@ namespace BRADERIA
                 int z;
                 // Only the last 10 of the 30 slots are used. Until 10 samples have arrived, the
                 // average includes the zeros the buffer started with.
-                int achtung = 10;
+                int muestras = 10;
                 switch (Crisol)
                 {
                     case 0:
                         //coloca el valor en la parte mas baja del buffer para q no haya desplazamientos
-                        for (z = 0; z < (achtung - 1); z++)
+                        for (z = 0; z < (muestras - 1); z++)
                         {
                             BufferCircularA[z] = BufferCircularA[z + 1];
                         }
-                        BufferCircularA[achtung - 1] = v;
+                        BufferCircularA[muestras - 1] = v;
                         tmpFloat = 0.0;
-                        for (z = 0; z < achtung; z++)
+                        for (z = 0; z < muestras; z++)
                         {
                             tmpFloat = tmpFloat + BufferCircularA[z];
                         }
 
 
-                        tmpFloat /= achtung;
+                        tmpFloat /= muestras;
 
                         return (tmpFloat);
 
@@ -728,20 +728,20 @@ namespace BRADERIA
                     case 0:
 
                         //coloca el valor en la parte mas baja del buffer para q no haya desplazamientos
-                        for (z = 0; z < (T_CIRC_BUFFER_ZIZE - 1); z++)
+                        for (z = 0; z < (T_CIRC_BUFFER_SIZE - 1); z++)
                         {
                             Buffer_T_A[z] = Buffer_T_A[z + 1];
                         }
                         // Each sample is shifted down by one slot, and the newest goes in the top
                         // slot. Each call costs 30 moves.
-                        Buffer_T_A[T_CIRC_BUFFER_ZIZE - 1] = v;
+                        Buffer_T_A[T_CIRC_BUFFER_SIZE - 1] = v;
                         tmpFloat = 0;
-                        for (z = 0; z < T_CIRC_BUFFER_ZIZE; z++)
+                        for (z = 0; z < T_CIRC_BUFFER_SIZE; z++)
                         {
                             tmpFloat = tmpFloat + Buffer_T_A[z];
                         }
                         // The result is truncated to a whole count.
-                        tmpFloat /= T_CIRC_BUFFER_ZIZE;//temperatura_A
+                        tmpFloat /= T_CIRC_BUFFER_SIZE;//temperatura_A
 
                         return (int)(tmpFloat);
 
@@ -750,17 +750,17 @@ namespace BRADERIA
 
                     case 2:
                         //coloca el valor en la parte mas baja del buffer para q no haya desplazamientos
-                        for (z = 0; z < (T_CIRC_BUFFER_ZIZE - 1); z++)
+                        for (z = 0; z < (T_CIRC_BUFFER_SIZE - 1); z++)
                         {
                             Buffer_T_Oven[z] = Buffer_T_Oven[z + 1];
                         }
-                        Buffer_T_Oven[T_CIRC_BUFFER_ZIZE - 1] = v;
+                        Buffer_T_Oven[T_CIRC_BUFFER_SIZE - 1] = v;
                         tmpFloat = 0;
-                        for (z = 0; z < T_CIRC_BUFFER_ZIZE; z++)
+                        for (z = 0; z < T_CIRC_BUFFER_SIZE; z++)
                         {
                             tmpFloat = tmpFloat + Buffer_T_Oven[z];
                         }
-                        tmpFloat /= T_CIRC_BUFFER_ZIZE;//temperatura_C
+                        tmpFloat /= T_CIRC_BUFFER_SIZE;//temperatura_C
                         return (int)(tmpFloat);
                 }
 

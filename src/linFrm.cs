@@ -271,10 +271,10 @@ namespace BRADERIA
         private void LeerTableResults()
         {
             // 240000 hours is 10000 days, so results from roughly the last 27 years are listed.
-            TimeSpan dosMeses = new TimeSpan(240000, 0, 0);
-            DateTime hoy = DateTime.Today;
-            hoy = hoy - dosMeses;
-            hoy = DateTime.Parse(hoy.ToString());
+            TimeSpan plazo = new TimeSpan(240000, 0, 0);
+            DateTime desde = DateTime.Today;
+            desde = desde - plazo;
+            desde = DateTime.Parse(desde.ToString());
             // The relative Data Source is resolved against the process working directory, not the
             // application folder.
             string oledbConn = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=Resultados\datos.mdb;Persist Security Info=True";
@@ -289,15 +289,15 @@ namespace BRADERIA
             OleDbConnection conn = new OleDbConnection(oledbConn);
 
             // create a DataAdapter command object
-            OleDbDataAdapter myCommand = new OleDbDataAdapter(SQLSelect, conn);
-            myCommand.SelectCommand.Parameters.Add("@Fecha", OleDbType.DBDate, 1).Value = hoy;
+            OleDbDataAdapter myDataAdapter = new OleDbDataAdapter(SQLSelect, conn);
+            myDataAdapter.SelectCommand.Parameters.Add("@Fecha", OleDbType.DBDate, 1).Value = desde;
             // create myDataSet and fill, including setting up the schema
             // to get correct data types
             DataSet myDataSet = new DataSet();
             // FillSchema runs first so the DataTable columns take the database types.
             // ReadPatronesFromTable casts the pressure cells straight to double.
-            myCommand.FillSchema(myDataSet, SchemaType.Source, "Tabla");
-            myCommand.Fill(myDataSet, "Tabla");
+            myDataAdapter.FillSchema(myDataSet, SchemaType.Source, "Tabla");
+            myDataAdapter.Fill(myDataSet, "Tabla");
 
             // refer to the table in the dataset
             DataTable myDataTable = myDataSet.Tables["Tabla"];
