@@ -9,7 +9,7 @@ using Mono.Data.Sqlite;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
-/// <summary>J3 analysis run, J15 over-pressure protection, J8 leak check.</summary>
+/// <summary>Analysis run, over-pressure protection, leak check.</summary>
 public class AnalisisTests
 {
     static void Muestra(string id, string peso)

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using BRADERIA;
 using Xunit;
 
-/// <summary>J1 start, J13 standby, J14 window layout.</summary>
+/// <summary>Start, standby, window layout.</summary>
 public class ArranqueTests
 {
     [Fact]

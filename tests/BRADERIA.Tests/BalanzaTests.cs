@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using BRADERIA;
 using Xunit;
 
-/// <summary>J2 sample table fed by the balance, J16 balance library calls.</summary>
+/// <summary>Sample table fed by the balance, balance library calls.</summary>
 public class BalanzaTests
 {
     [Fact]

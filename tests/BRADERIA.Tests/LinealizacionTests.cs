@@ -7,7 +7,7 @@ using BRADERIA;
 using Mono.Data.Sqlite;
 using Xunit;
 
-/// <summary>J6 linearisation, J7 recalculation, and the fit they rest on.</summary>
+/// <summary>Linearisation, recalculation, and the fit they rest on.</summary>
 public class LinealizacionTests
 {
     [Fact]

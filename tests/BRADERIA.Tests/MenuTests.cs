@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using BRADERIA;
 using Xunit;
 
-/// <summary>Menu windows: J4 Base de datos, J9 Temperaturas, J10 Calibración, J11 Funciones Manuales, J12 Ajustes Iniciales.</summary>
+/// <summary>Menu windows: Base de datos, Temperaturas, Calibración, Funciones Manuales, Ajustes Iniciales.</summary>
 public class MenuTests
 {
     /// <summary>Presses a menu button twice: the second press brings the same window back.</summary>

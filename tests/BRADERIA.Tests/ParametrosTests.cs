@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using BRADERIA;
 using Xunit;
 
-/// <summary>J5 parameters window.</summary>
+/// <summary>Parameters window.</summary>
 public class ParametrosTests
 {
     static parametrosFrm Abrir()

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using BRADERIA;
 using Xunit;
 
-/// <summary>Results database (through the OleDb stand-in): J3 saving, J4 "Base de datos", J6 listing.</summary>
+/// <summary>Results database (through the OleDb stand-in): saving, "Base de datos", listing.</summary>
 public class ResultadosTests
 {
     /// <summary>Stores a result through Analisis's own insert, as the end of a run does.</summary>
